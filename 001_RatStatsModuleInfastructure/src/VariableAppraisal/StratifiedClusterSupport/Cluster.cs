@@ -1,0 +1,9 @@
+namespace RatStats.Module.Infastructure.VariableAppraisal.StratifiedClusterSupport
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class Cluster
+    {
+    }
+}
