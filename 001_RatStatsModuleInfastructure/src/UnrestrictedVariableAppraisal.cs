@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
 
-namespace RatStats.Module.Infastructure
+namespace RatStats.Module.Infastructure.Reports.VariableAppraisals
 {
     /// <summary>
     /// Report data for an unrestricted variable appraisal. The examined, audited and difference

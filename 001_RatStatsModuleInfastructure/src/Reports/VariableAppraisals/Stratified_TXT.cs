@@ -1,6 +1,5 @@
 using System.IO;
 using RatStats.Module.Infastructure.Enums;
-using RatStats.Module.Infastructure.Functions;
 using RatStats.Module.Infastructure.Reports.VariableAppraisals;
 
 namespace RatStats.Module.Infastructure.Reports.VariableAppraisals {

@@ -3,6 +3,7 @@ namespace RatStats.Module.Infastructure.Reports.VariableAppraisals {
     using System;
     using RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSupport;
     using RatStats.Module.Infastructure.VariableAppraisal;
+    using TwoStageUnrestrictedSupport = RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSupport;
     using RatStats.Module.Infastructure.Enums;
     
     

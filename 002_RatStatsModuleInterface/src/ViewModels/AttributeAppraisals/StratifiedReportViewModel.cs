@@ -7,7 +7,7 @@ using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure.Enums;
-using RatStats.Module.Infastructure.StratifiedAttributeAppraisal;
+using static RatStats.Module.Infastructure.StratifiedAttributeAppraisal;
 
 namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
 {

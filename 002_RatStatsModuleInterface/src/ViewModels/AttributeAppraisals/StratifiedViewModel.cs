@@ -5,7 +5,7 @@ using Prism.Regions;
 
 using RatStats.Module.Interface.Views.AttributeAppraisals;
 using RatStats.Module.Infastructure.Reports.AttributeAppraisals;
-using RatStats.Module.Infastructure.StratifiedAttributeAppraisal;
+using static RatStats.Module.Infastructure.StratifiedAttributeAppraisal;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

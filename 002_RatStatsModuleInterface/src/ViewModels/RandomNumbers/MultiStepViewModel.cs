@@ -4,7 +4,7 @@ using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
-using RatStats.Module.Infastructure.MultiStepRandomSample;
+using static RatStats.Module.Infastructure.MultiStepRandomSample;
 using static RatStats.Module.Infastructure.RandomSample;
 using RatStats.Module.Infastructure.Reports.RandomNumber;
 using System;

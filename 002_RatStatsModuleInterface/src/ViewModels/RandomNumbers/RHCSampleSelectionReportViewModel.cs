@@ -1,7 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure.Enums;
@@ -10,7 +7,7 @@ using System.Collections.Generic;
 namespace RatStats.Module.Interface.ViewModels.RandomNumbers
 {
     using RatStats.Module.Infastructure;
-    using RatStats.Module.Infastructure.RHCSampleSelection;
+    using static RatStats.Module.Infastructure.RHCSampleSelection;
     using System.Diagnostics;
     using System.IO;
     using System.IO.IsolatedStorage;

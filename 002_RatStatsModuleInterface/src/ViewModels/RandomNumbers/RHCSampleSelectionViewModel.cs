@@ -3,7 +3,6 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.FileIO;
 using Microsoft.Win32;
 using Prism.Commands;
-using Prism.Logging;
 using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure;

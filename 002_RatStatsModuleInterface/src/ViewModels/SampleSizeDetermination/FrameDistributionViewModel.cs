@@ -19,7 +19,7 @@ using Prism.Regions;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
 using RatStats.Module.Infastructure.SampleSizeDetermination.FrameDistributionSupport;
-using RatStats.Module.Infastructure.Utility;
+using static RatStats.Module.Infastructure.Utility;
 using DataTable = System.Data.DataTable;
 
 namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination

@@ -1,4 +1,3 @@
-using Microsoft.Practices.ServiceLocation;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Mvvm;

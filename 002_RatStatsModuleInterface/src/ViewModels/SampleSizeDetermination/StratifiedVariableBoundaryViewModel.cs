@@ -6,7 +6,7 @@ using Prism.Regions;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
 using RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariableBoundarySupport;
-using RatStats.Module.Infastructure.Utility;
+using static RatStats.Module.Infastructure.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;

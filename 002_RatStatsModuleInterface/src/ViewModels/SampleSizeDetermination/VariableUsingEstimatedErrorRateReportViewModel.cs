@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Input;
-using static RatStats.Module.Infastructure.SampleSizeDetermination.VariableUsingEstimatedErrorRateSupport;
+using RatStats.Module.Infastructure.SampleSizeDetermination.VariableUsingEstimatedErrorRateSupport;
 
 namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 {

@@ -13,7 +13,7 @@ using Microsoft.Win32;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Reports.VariableAppraisals;
 using RatStats.Module.Infastructure.VariableAppraisal.StratifiedClusterSupport;
-using static RatStats.Module.Infastructure.Enums;
+using RatStats.Module.Infastructure.Enums;
 
 namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 {
