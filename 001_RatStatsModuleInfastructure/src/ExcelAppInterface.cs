@@ -14,8 +14,8 @@ namespace RatStats.Module.Infastructure
 
         /// <summary>
         /// One Excel instance is created when the class is first touched and shared by every
-        /// caller; the CLSID is the registered Excel application class.
+        /// caller.
         /// </summary>
-        public static Excel.Application excelApp = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+        public static Excel.Application excelApp = new Excel.Application();
     }
 }

@@ -191,9 +191,9 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             {
                 // COM objects are released so that Excel does not keep the workbook open after
                 // reading.
-                if (rng != null) Marshal.ReleaseComObject(rng);
-                if (worksheet != null) Marshal.ReleaseComObject(worksheet);
-                if (workbook != null) Marshal.ReleaseComObject(workbook);
+                if (rng != null) if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
+                if (worksheet != null) if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
+                if (workbook != null) if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
             }
         }
 
@@ -874,14 +874,14 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                     Range TopLeft = worksheet.Cells[1, 1];
                     Range BottomRight = worksheet.Cells[1, 3];
 
-                    Range Cell = worksheet[TopLeft, BottomRight];
+                    Range Cell = worksheet.Range[TopLeft, BottomRight];
                     Cell.Value2 = new object[,] { { "SECONDARY UNIT ID" , "3rd STAGE FRAME" , "SECONDARY UNIT SIZE" } };
                 }
 
                 Range TopLeft1 = worksheet.Cells[2, 1];
                 Range BottomRight1 = worksheet.Cells[1 + RD.SelectedPrimaryUnitsByGroup.Count, 5];
 
-                Range Cell1 = worksheet[TopLeft1, BottomRight1];
+                Range Cell1 = worksheet.Range[TopLeft1, BottomRight1];
                 object[,] Values = new object[RD.SelectedPrimaryUnitsByGroup.Count, 5];
 
                 for (int i = 0; i < RD.SelectedPrimaryUnitsByGroup.Count; i++)

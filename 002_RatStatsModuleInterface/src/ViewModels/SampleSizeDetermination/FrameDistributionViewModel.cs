@@ -955,13 +955,13 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 // worksheet are released before the workbook that owns them.
                 if (wb != null) { wb.Close(); }
 
-                if (xlRange != null) { Marshal.ReleaseComObject(xlRange); }
-                if (xlAmountColumn != null) { Marshal.ReleaseComObject(xlAmountColumn); }
-                if (xlLabelColumn != null) { Marshal.ReleaseComObject(xlLabelColumn); }
-                if (xlFrameCountColumn != null) { Marshal.ReleaseComObject(xlFrameCountColumn); }
-                if (xlSampleSizeColumn != null) { Marshal.ReleaseComObject(xlSampleSizeColumn); }
-                if (xlWorksheet != null) { Marshal.ReleaseComObject(xlWorksheet); }
-                if (wb != null) { Marshal.ReleaseComObject(wb); }
+                if (xlRange != null) { if (Marshal.IsComObject(xlRange)) Marshal.ReleaseComObject(xlRange); }
+                if (xlAmountColumn != null) { if (Marshal.IsComObject(xlAmountColumn)) Marshal.ReleaseComObject(xlAmountColumn); }
+                if (xlLabelColumn != null) { if (Marshal.IsComObject(xlLabelColumn)) Marshal.ReleaseComObject(xlLabelColumn); }
+                if (xlFrameCountColumn != null) { if (Marshal.IsComObject(xlFrameCountColumn)) Marshal.ReleaseComObject(xlFrameCountColumn); }
+                if (xlSampleSizeColumn != null) { if (Marshal.IsComObject(xlSampleSizeColumn)) Marshal.ReleaseComObject(xlSampleSizeColumn); }
+                if (xlWorksheet != null) { if (Marshal.IsComObject(xlWorksheet)) Marshal.ReleaseComObject(xlWorksheet); }
+                if (wb != null) { if (Marshal.IsComObject(wb)) Marshal.ReleaseComObject(wb); }
             }
         }
 

@@ -714,23 +714,23 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                 if (WorksheetRange != null)
                 {
-                    Marshal.ReleaseComObject(WorksheetRange);
+                    if (Marshal.IsComObject(WorksheetRange)) Marshal.ReleaseComObject(WorksheetRange);
                 }
                 if (MyAmountRange != null)
                 {
-                    Marshal.ReleaseComObject(MyAmountRange);
+                    if (Marshal.IsComObject(MyAmountRange)) Marshal.ReleaseComObject(MyAmountRange);
                 }
                 if (MyLabelRange != null)
                 {
-                    Marshal.ReleaseComObject(MyLabelRange);
+                    if (Marshal.IsComObject(MyLabelRange)) Marshal.ReleaseComObject(MyLabelRange);
                 }
                 if (OriginWorkSheet != null)
                 {
-                    Marshal.ReleaseComObject(OriginWorkSheet);
+                    if (Marshal.IsComObject(OriginWorkSheet)) Marshal.ReleaseComObject(OriginWorkSheet);
                 }
                 if (OriginWorkbook != null)
                 {
-                    Marshal.ReleaseComObject(OriginWorkbook);
+                    if (Marshal.IsComObject(OriginWorkbook)) Marshal.ReleaseComObject(OriginWorkbook);
                 }
             }
 
