@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using Prism.Regions;
+using RatStats.Module.Interface.ViewModels.AttributeAppraisals;
+using RatStats.Module.Interface.ViewModels.RandomNumbers;
+using RatStats.Module.Interface.ViewModels.SampleSizeDetermination;
+using RatStats.Module.Interface.ViewModels.VariableAppraisals;
+using RatStats.Module.Interface.Views.AttributeAppraisals;
+using RatStats.Module.Interface.Views.RandomNumbers;
+using RatStats.Module.Interface.Views.SampleSizeDetermination;
+using RatStats.Module.Interface.Views.VariableAppraisals;
+
+namespace RatStats.Module.Interface
+{
+    /// <summary>
+    /// The module's screens: for each navigation name, how its view is made, with its view model
+    /// and the one region manager.
+    /// </summary>
+    public class InterfaceModule
+    {
+        private readonly IRegionManager regionManager;
+
+        public InterfaceModule(IRegionManager regionManager)
+        {
+            this.regionManager = regionManager;
+        }
+
+        public Dictionary<string, Func<object>> Views
+        {
+            get
+            {
+                return new Dictionary<string, Func<object>>
+                {
+                    { "RandomNumbers.RHCSampleSelectionReportView", () => new RHCSampleSelectionReportView(new RHCSampleSelectionReportViewModel(regionManager)) },
+                    { "AttributeAppraisals.StratifiedReportView", () => new StratifiedReportView(new StratifiedReportViewModel(regionManager)) },
+                    { "SampleSizeDetermination.AttributeSampleSizeReportView", () => new AttributeSampleSizeReportView(new AttributeSampleSizeReportViewModel(regionManager)) },
+                    { "SampleSizeDetermination.FrameDistributionView", () => new FrameDistributionView(new FrameDistributionViewModel(regionManager)) },
+                    { "SampleSizeDetermination.StratifiedVariableBoundaryView", () => new StratifiedVariableBoundaryView(new StratifiedVariableBoundaryViewModel(regionManager)) },
+                    { "SampleSizeDetermination.StratifiedVariableBoundaryReportView", () => new StratifiedVariableBoundaryReportView(new StratifiedVariableBoundaryReportViewModel(regionManager)) },
+                    { "SampleSizeDetermination.VariableForStratifiedReportView", () => new VariableForStratifiedReportView(new VariableForStratifiedReportViewModel(regionManager)) },
+                    { "VariableAppraisals.TwoStageUnrestrictedView", () => new TwoStageUnrestrictedView(new TwoStageUnrestrictedViewModel(regionManager)) },
+                };
+            }
+        }
+    }
+}
