@@ -82,7 +82,9 @@ namespace RatStats.Module.Infastructure.Enums
     public enum RHCSampleUnitType
     {
         Unset,
-        OneStage
+        OneStage,
+        // Primary units, the kind the selection template's own header names.
+        TwoStage
     }
 
     public enum StratumSelectionType

@@ -122,6 +122,30 @@ namespace RatStats.Module.Infastructure
         #region Public Methods
 
         /// <summary>
+        /// The starting state for CalculateSeed, made from a user seed or a clock value.
+        /// </summary>
+        public static Int64 StartingSeed(double UserCode)
+        {
+            byte[] HardCodedA = BitConverter.GetBytes(3758214); //hardcoded number
+            // The seed is mixed through its IEEE-754 double bytes, not its integer value. On
+            // little-endian hardware, offsets 6 and 4 read the two highest 16-bit words, which
+            // hold the sign, exponent and top mantissa bits.
+            byte[] user = BitConverter.GetBytes(UserCode);
+
+            Int16 Byte1 = BitConverter.ToInt16(user, 6);
+            Int16 Byte2 = BitConverter.ToInt16(user, 4);
+            // The two words are XORed and reduced back to 16 bits. These bytes become bytes 1 and
+            // 2 of a 4-byte integer, and byte 0 comes from the low byte of the fixed constant, so
+            // byte 3 is always zero and the resulting value is never negative.
+            byte[] HardcodedB = BitConverter.GetBytes(BitConverter.ToInt16(BitConverter.GetBytes(Byte1 ^ Byte2), 0));
+            byte[] BytesOfResult = new byte[4];
+
+            Buffer.BlockCopy(HardcodedB, 0, BytesOfResult, 1, 2);
+            Buffer.BlockCopy(HardCodedA, 0, BytesOfResult, 0, 1);
+            return BitConverter.ToInt32(BytesOfResult, 0);
+        }
+
+        /// <summary>
         /// Each pass is a linear congruential step modulo 2^24, and the state is mapped into the
         /// range 1 up to just under multiplier+1. Draws at or above multiplier are rejected and
         /// redrawn, so results lie in [1, multiplier). Example: with multiplier 10 and new state

@@ -31,6 +31,11 @@ namespace RatStats.Module.Interface
             {
                 return new Dictionary<string, Func<object>>
                 {
+                    { "RandomNumbers.SingleStageView", () => new SingleStageView(new SingleStageViewModel(regionManager)) },
+                    { "RandomNumbers.SingleStageReportView", () => new SingleStageReportView(new SingleStageReportViewModel(regionManager)) },
+                    { "RandomNumbers.MultiStepView", () => new MultiStepView(new MultiStepViewModel(regionManager)) },
+                    { "RandomNumbers.MultiStepReportView", () => new MultiStepReportView(new MultiStepReportViewModel(regionManager)) },
+                    { "RandomNumbers.RHCSampleSelectionView", () => new RHCSampleSelectionView(new RHCSampleSelectionViewModel(regionManager)) },
                     { "RandomNumbers.RHCSampleSelectionReportView", () => new RHCSampleSelectionReportView(new RHCSampleSelectionReportViewModel(regionManager)) },
                     { "AttributeAppraisals.StratifiedReportView", () => new StratifiedReportView(new StratifiedReportViewModel(regionManager)) },
                     { "SampleSizeDetermination.AttributeSampleSizeReportView", () => new AttributeSampleSizeReportView(new AttributeSampleSizeReportViewModel(regionManager)) },

@@ -28,6 +28,14 @@ namespace RatStats.Module.Infastructure.Reports
             generationEnvironment.Append(textToAppend);
         }
 
+        /// <summary>The heading every text report starts with.</summary>
+        protected void WriteHeader(DateTime logTime, string title, string auditReviewName)
+        {
+            Write("                              Windows RAT-STATS\r\n                             Statistical Software\r\nDate: ");
+            Write(logTime.ToShortDateString() + "   " + title + "       Time: " + logTime.ToShortTimeString());
+            Write("\r\n                                 AUDIT/REVIEW: " + auditReviewName + "\r\n\r\n");
+        }
+
         public class ToStringInstanceHelper
         {
             public string ToStringWithCulture(object objectToConvert)

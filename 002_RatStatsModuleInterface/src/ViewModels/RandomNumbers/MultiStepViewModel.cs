@@ -1007,7 +1007,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
         /// </summary>
         public void CalculateSeeds()
         {
-            byte[] HardCodedA = BitConverter.GetBytes(3758214); //hardcoded number
             double UserCode;
             if (SelectedSeedGenerationType == SeedGenerationType.Seed)
             {
@@ -1020,27 +1019,11 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 // number.
                 UserCode = (double)(DateTime.Now.Ticks & 0x00000000FFFF); //generated seed
             }
-            // The seed is mixed through its IEEE-754 double bytes, not its integer value. On
-            // little-endian hardware, offsets 6 and 4 read the two highest 16-bit words, which
-            // hold the sign, exponent and top mantissa bits.
-            byte[] user = BitConverter.GetBytes(UserCode);
-
-            Int16 Byte1 = BitConverter.ToInt16(user, 6);
-            Int16 Byte2 = BitConverter.ToInt16(user, 4);
-            // The two words are XORed and reduced back to 16 bits. These bytes become bytes 1 and
-            // 2 of a 4-byte integer, and byte 0 comes from the low byte of the fixed constant, so
-            // byte 3 is always zero and the resulting value is never negative.
-            byte[] HardcodedB = BitConverter.GetBytes(BitConverter.ToInt16(BitConverter.GetBytes(Byte1 ^ Byte2), 0));
-            byte[] BytesOfResult = new byte[4];
-
-            Buffer.BlockCopy(HardcodedB, 0, BytesOfResult, 1, 2);
-            Buffer.BlockCopy(HardCodedA, 0, BytesOfResult, 0, 1);
-
             // The three seeds are chained. Each call is fed the previous call's TrackingSeed, and
             // each is bounded by the modulus that its generator uses in the Calculate methods
             // (30269, 30307, 30323). Changing this order changes every sample drawn from a given
             // seed.
-            RatStatSeed SeedA = CalculateSeed((long)BitConverter.ToInt32(BytesOfResult, 0), 30269);
+            RatStatSeed SeedA = CalculateSeed(StartingSeed(UserCode), 30269);
             RatStatSeed SeedB = CalculateSeed(SeedA.TrackingSeed, 30307);
             RatStatSeed SeedC = CalculateSeed(SeedB.TrackingSeed, 30323);
             double FirstSeed = Math.Floor(SeedA.ResultSeed);
@@ -1179,9 +1162,8 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 {
                     case MultiStepRandomNumberType.TwoSet:
                         // The lower-right corner of the block is row 2 + count - 1, which gives
-                        // exactly count rows starting at row 2. With zero spares the corner falls
-                        // on row 1, above the start cell, so the range and the empty array no
-                        // longer match in size.
+                        // exactly count rows starting at row 2. With zero spares there is no
+                        // block, and nothing is written below.
                         clearRange = worksheet.Cells[2 + RD.SetOfTwoSpares.Count - 1, 3];
                         numbers = new object[RD.SetOfTwoSpares.Count, 3];
                         for (int i = 0; i < RD.SetOfTwoSpares.Count; i++)
@@ -1217,8 +1199,9 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 }
 
                 // The range must be the same shape as the array, rows by columns; a different
-                // shape would repeat or drop values.
-                worksheet.Range[oRange, clearRange].Value = numbers;
+                // shape would repeat or drop values. An empty list has no block to write.
+                if (numbers.Length > 0)
+                    worksheet.Range[oRange, clearRange].Value = numbers;
                 // The template has columns for four numbers per set. For two-set runs, the unused
                 // fourth and fifth columns (D and E) are deleted so no empty headed columns
                 // remain.
@@ -1275,7 +1258,8 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                         }
                         break;
                 }
-                worksheet.Range[oRange, clearRange].Value = numbers;
+                if (numbers.Length > 0)
+                    worksheet.Range[oRange, clearRange].Value = numbers;
                 if (RD.MSType == MultiStepRandomNumberType.TwoSet)
                 {
                     worksheet.Range["D1", "E1"].EntireColumn.Delete();
