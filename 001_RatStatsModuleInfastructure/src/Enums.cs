@@ -35,6 +35,9 @@ namespace RatStats.Module.Infastructure.Enums
 
     public enum ConfidenceIntervalType
     {
+        TwoSided,
+        OneSidedUpper,
+        OneSidedLower
     }
 
     public enum SeedGenerationType

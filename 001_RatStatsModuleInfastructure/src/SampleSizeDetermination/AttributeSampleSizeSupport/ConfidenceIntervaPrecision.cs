@@ -38,6 +38,18 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.AttributeSampleS
             this.Tail = Tail;
         }
 
+        /// <summary>The lower bound on the universe's item count found by the last CalculatePrecision.</summary>
+        public double LowerLimit
+        {
+            get { return KLOWER; }
+        }
+
+        /// <summary>The upper bound on the universe's item count found by the last CalculatePrecision.</summary>
+        public double UpperLimit
+        {
+            get { return KUPPER; }
+        }
+
         public decimal CalculatePrecision(double UniverseSize, double SampleSize, double NItems)
         {
             Boolean FinalLowerFlag = true;
