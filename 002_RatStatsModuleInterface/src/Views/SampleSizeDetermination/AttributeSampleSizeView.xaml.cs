@@ -139,5 +139,10 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
                 }
             }
         }
+
+        private void TextOutput_Click(object sender, RoutedEventArgs e)
+        {
+            ((AttributeSampleSizeViewModel)DataContext).TextFileOutputPath = ViewSupport.AskPath((CheckBox)sender, ".txt", "Text File (*.txt)|*.txt");
+        }
     }
 }

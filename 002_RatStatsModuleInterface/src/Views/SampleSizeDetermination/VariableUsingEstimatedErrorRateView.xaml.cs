@@ -152,5 +152,10 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
                 }
             }
         }
+
+        private void TextOutput_Click(object sender, RoutedEventArgs e)
+        {
+            ((VariableUsingEstimatedErrorRateViewModel)DataContext).TextFileOutputPath = ViewSupport.AskPath((CheckBox)sender, ".txt", "Text File (*.txt)|*.txt");
+        }
     }
 }
