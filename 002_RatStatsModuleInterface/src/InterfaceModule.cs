@@ -50,6 +50,7 @@ namespace RatStats.Module.Interface
                     { "SampleSizeDetermination.FrameDistributionView", () => new FrameDistributionView(new FrameDistributionViewModel(regionManager)) },
                     { "SampleSizeDetermination.StratifiedVariableBoundaryView", () => new StratifiedVariableBoundaryView(new StratifiedVariableBoundaryViewModel(regionManager)) },
                     { "SampleSizeDetermination.StratifiedVariableBoundaryReportView", () => new StratifiedVariableBoundaryReportView(new StratifiedVariableBoundaryReportViewModel(regionManager)) },
+                    { "SampleSizeDetermination.VariableForStratifiedView", () => new VariableForStratifiedView(new VariableForStratifiedViewModel(regionManager)) },
                     { "SampleSizeDetermination.VariableForStratifiedReportView", () => new VariableForStratifiedReportView(new VariableForStratifiedReportViewModel(regionManager)) },
                     { "VariableAppraisals.TwoStageUnrestrictedView", () => new TwoStageUnrestrictedView(new TwoStageUnrestrictedViewModel(regionManager)) },
                 };

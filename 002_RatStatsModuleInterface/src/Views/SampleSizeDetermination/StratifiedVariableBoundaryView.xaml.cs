@@ -154,7 +154,7 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
                             DataFileInputPathTextBox.BorderBrush = Brushes.Red;
                             DataFileInputPathTextBox.BorderThickness = new Thickness(2);
                             break;
-                        case "UserSeed":
+                        case "UserSeedTextBox":
                             UserSeedTextBox.BorderBrush = Brushes.Red;
                             UserSeedTextBox.BorderThickness = new Thickness(2);
                             break;

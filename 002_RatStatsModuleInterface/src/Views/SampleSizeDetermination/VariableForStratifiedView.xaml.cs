@@ -1,3 +1,4 @@
+using System.Linq;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Interface.ViewModels.SampleSizeDetermination;
 using System;
@@ -44,6 +45,22 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
         //************************************************************************************
         private void ClearFields()
         {
+            // Drops conversion errors and red outlines, as the other screens do, then resets the
+            // view model's values.
+            foreach (TextBox box in new[] { NumberOfStrataTextBox, RequestedSampleSizeTextBox, CustomPrecisionTextBox }
+                .Concat(AttributeAppraisals.StratifiedView.FindVisualChildren<TextBox>(StatumListView)))
+            {
+                Validation.ClearInvalid(box.GetBindingExpression(TextBox.TextProperty));
+            }
+            StatumListView.ClearValue(Border.BorderBrushProperty);
+            StatumListView.BorderThickness = new Thickness(1);
+            CustomPrecisionTextBox.ClearValue(Border.BorderBrushProperty);
+            CustomPrecisionTextBox.BorderThickness = new Thickness(1);
+            ConfidenceLevelBorder.BorderBrush = Brushes.Gray;
+            ConfidenceLevelBorder.BorderThickness = new Thickness(1);
+            PrecisionBorder.BorderBrush = Brushes.Gray;
+            PrecisionBorder.BorderThickness = new Thickness(1);
+            ((VariableForStratifiedViewModel)DataContext).ResetFields();
         }
 
         //******************************************************************
