@@ -110,11 +110,15 @@ namespace RatStats.Module.Infastructure.Enums
 
     public enum SecondaryUnitsInUniverseType
     {
-        AllOne
+        AllOne,
+        Known
     }
 
     public enum StratifiedClusterOutputType
     {
-        SampleUnit
+        // The report lists each sampled cluster ...
+        SampleUnit,
+        // ... or the strata alone.
+        StratumOnly
     }
 }

@@ -52,6 +52,11 @@ namespace RatStats.Module.Interface
                     { "SampleSizeDetermination.StratifiedVariableBoundaryReportView", () => new StratifiedVariableBoundaryReportView(new StratifiedVariableBoundaryReportViewModel(regionManager)) },
                     { "SampleSizeDetermination.VariableForStratifiedView", () => new VariableForStratifiedView(new VariableForStratifiedViewModel(regionManager)) },
                     { "SampleSizeDetermination.VariableForStratifiedReportView", () => new VariableForStratifiedReportView(new VariableForStratifiedReportViewModel(regionManager)) },
+                    { "VariableAppraisals.RHCTwoStageView", () => new RHCTwoStageView(new RHCTwoStageViewModel(regionManager)) },
+                    { "VariableAppraisals.RHCTwoStageReportView", () => new RHCTwoStageReportView(new RHCTwoStageReportViewModel(regionManager)) },
+                    { "VariableAppraisals.StratifiedClusterView", () => new StratifiedClusterView(new StratifiedClusterViewModel(regionManager)) },
+                    { "VariableAppraisals.StratifiedClusterReportView", () => new StratifiedClusterReportView(new StratifiedClusterReportViewModel(regionManager)) },
+                    { "VariableAppraisals.TwoStageUnrestrictedReportView", () => new TwoStageUnrestrictedReportView(new TwoStageUnrestrictedReportViewModel(regionManager)) },
                     { "VariableAppraisals.TwoStageUnrestrictedView", () => new TwoStageUnrestrictedView(new TwoStageUnrestrictedViewModel(regionManager)) },
                 };
             }

@@ -34,6 +34,16 @@ namespace Microsoft.Office.Interop.Excel
             application.Opened(workbook);
             return workbook;
         }
+
+        /// <summary>A new workbook with one empty sheet.</summary>
+        public Workbook Add(object Template = null)
+        {
+            var book = new XSSFWorkbook();
+            book.CreateSheet("Sheet1");
+            var workbook = new Workbook(application, book);
+            application.Opened(workbook);
+            return workbook;
+        }
     }
 
     public class Workbook

@@ -632,7 +632,15 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         /// </summary>
         public void DisplayOverall()
         {
+            SelectedStratum = null;
+        }
 
+        Strata _SelectedStratum;
+        /// <summary>The stratum whose figures are shown; null while the overall results are shown.</summary>
+        public Strata SelectedStratum
+        {
+            get { return _SelectedStratum; }
+            set { SetProperty(ref _SelectedStratum, value); }
         }
 
         /// <summary>
@@ -641,6 +649,11 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         /// </summary>
         public void DisplaySpecificStratum()
         {
+            // -1 is the combo box's "nothing selected".
+            if (_UserSelectedStratumIndex >= 0 && _UserSelectedStratumIndex < RD.MyStrata.Count)
+            {
+                SelectedStratum = RD.MyStrata[_UserSelectedStratumIndex];
+            }
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using Microsoft.Office.Interop.Excel;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;
@@ -428,6 +429,10 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 var TF_Report = new StratifiedCluster_TXT(DS).TransformText();
                 File.WriteAllText(TextFileOutputPath, TF_Report);
             }
+            if (ExcelFileOutput)
+            {
+                ExportToExcel(DS);
+            }
 
             NavigationParameters navParams = new NavigationParameters();
             // The report view receives the whole DS object under the key "ReadyData" is not used;
@@ -435,6 +440,44 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             navParams.Add("ReportData", DS);
             MyRegionManager.RequestNavigate("PrimaryPageRegion", "VariableAppraisals.StratifiedClusterReportView",
                 navParams);
+        }
+
+        /// <summary>
+        /// Writes the results workbook: a header row, a row per stratum and the overall row. The
+        /// ".xls" extension saves the older format.
+        /// </summary>
+        public void ExportToExcel(StratifiedCluster DS)
+        {
+            Workbook book = ExcelAppInterface.excelApp.Workbooks.Add();
+            try
+            {
+                Worksheet sheet = book.Worksheets[1];
+                object[] header = { "STRATUM", "CLUSTERS IN UNIVERSE", "CLUSTERS SAMPLED", "ITEMS REVIEWED", "SAMPLED VALUE", "MEAN", "POINT ESTIMATE", "STANDARD ERROR" };
+                for (int c = 0; c < header.Length; c++)
+                {
+                    sheet.Cells[1, c + 1] = header[c];
+                }
+                int row = 2;
+                foreach (Strata stratum in DS.MyStrata)
+                {
+                    object[] values = { stratum.Identification, stratum.SampleUniverse, stratum.SampleSize, stratum.TotalSampleUniverse, stratum.TotalSampledValue, stratum.Mean, stratum.PointEstimate, stratum.StandardError };
+                    for (int c = 0; c < values.Length; c++)
+                    {
+                        sheet.Cells[row, c + 1] = values[c];
+                    }
+                    row++;
+                }
+                object[] overall = { "OVERALL", DS.StrataTotalSampleUniverse, DS.StrataTotalSampleSize, DS.ClusterUnitTotalSampleUniverse, DS.ClusterUnitTotalSampledValue, null, DS.OverallPointEstimate, DS.OverallStandardError };
+                for (int c = 0; c < overall.Length; c++)
+                {
+                    sheet.Cells[row, c + 1] = overall[c];
+                }
+                book.SaveAs(DS.ExcelFileOutputPath, Path.GetExtension(DS.ExcelFileOutputPath) == ".xls" ? XlFileFormat.xlWorkbookNormal : XlFileFormat.xlOpenXMLWorkbook);
+            }
+            finally
+            {
+                book.Close();
+            }
         }
 
         /// <summary>

@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
+using Prism.Commands;
+using Prism.Mvvm;
+using Prism.Regions;
+using RatStats.Module.Infastructure.Enums;
+using RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSupport;
+
+namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
+{
+    /// <summary>
+    /// The report of a two-stage unrestricted appraisal, from the ReportData navigation parameter:
+    /// the overall results or one primary unit's, for each group the data file holds.
+    /// </summary>
+    public class TwoStageUnrestrictedReportViewModel : BindableBase, INavigationAware
+    {
+        readonly IRegionManager MyRegionManager;
+
+        public TwoStageUnrestrictedReportViewModel(IRegionManager regionManager)
+        {
+            MyRegionManager = regionManager;
+            GoHomeCommand = new DelegateCommand<object>(arg => MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView"));
+            GoBackCommand = new DelegateCommand<object>(OnGoBackCommand);
+            ViewTextCommand = new DelegateCommand<object>(OnViewTextCommand);
+        }
+
+        public ICommand GoHomeCommand { get; private set; }
+        public ICommand GoBackCommand { get; private set; }
+        public ICommand ViewTextCommand { get; private set; }
+
+        void OnGoBackCommand(object arg)
+        {
+            NavigationParameters nps = new NavigationParameters();
+            nps.Add("SourceViewName", "VariableAppraisals.TwoStageUnrestrictedReportView");
+            MyRegionManager.RequestNavigate("PrimaryPageRegion", "VariableAppraisals.TwoStageUnrestrictedView" + nps);
+        }
+
+        void OnViewTextCommand(object arg)
+        {
+            if (File.Exists(Report.TextFileOutputPath))
+            {
+                System.Diagnostics.Process.Start(Report.TextFileOutputPath);
+            }
+        }
+
+        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
+        {
+            return true;
+        }
+
+        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+        {
+        }
+
+        public virtual void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            if (navigationContext.Parameters != null && navigationContext.Parameters["ReportData"] != null)
+            {
+                Report = (TwoStageUnrestricted)navigationContext.Parameters["ReportData"];
+                PrimaryUnitIDs = Report.MyPrimaryUnits.Select(u => "Primary unit " + u.ID).ToList();
+                _SelectedPrimaryUnitIndex = 0;
+                SelectionType = PrimaryUnitSelectionType.Overall;
+                OnPropertyChanged(null);
+            }
+        }
+
+        public TwoStageUnrestricted Report { get; private set; } = new TwoStageUnrestricted();
+
+        public bool TextFileOutput { get { return Report.TextFileOutput; } }
+        public string LogDate { get { return "Date: " + Report.LogTime.ToShortDateString(); } }
+        public string LogTime { get { return "Time: " + Report.LogTime.ToShortTimeString(); } }
+
+        public List<string> PrimaryUnitIDs { get; private set; } = new List<string>();
+
+        PrimaryUnitSelectionType _SelectionType;
+        /// <summary>Overall, or the primary unit chosen in the list.</summary>
+        public PrimaryUnitSelectionType SelectionType
+        {
+            get { return _SelectionType; }
+            set
+            {
+                SetProperty(ref _SelectionType, value);
+                OnPropertyChanged("Groups");
+            }
+        }
+
+        int _SelectedPrimaryUnitIndex;
+        public int SelectedPrimaryUnitIndex
+        {
+            get { return _SelectedPrimaryUnitIndex; }
+            set
+            {
+                SetProperty(ref _SelectedPrimaryUnitIndex, value);
+                OnPropertyChanged("Groups");
+            }
+        }
+
+        /// <summary>
+        /// One row for each group the data file holds (a pair of columns gives all three), with
+        /// its mean, standard deviation, point estimate, standard error and limits.
+        /// </summary>
+        public List<object> Groups
+        {
+            get
+            {
+                bool unit = SelectionType == PrimaryUnitSelectionType.Select && SelectedPrimaryUnitIndex >= 0 && SelectedPrimaryUnitIndex < Report.MyPrimaryUnits.Count;
+                PrimaryUnit selected = unit ? Report.MyPrimaryUnits[SelectedPrimaryUnitIndex] : null;
+                DataFileFormatType format = Report.SelectedDataFileFormat;
+                bool pair = format == DataFileFormatType.ExaminedAudited || format == DataFileFormatType.ExaminedDifference || format == DataFileFormatType.AuditedDifference;
+                var rows = new List<object>();
+                if (pair || format == DataFileFormatType.Examined)
+                {
+                    rows.Add(Row("EXAMINED", unit ? selected.ExaminedGroup : Report.OverallExaminedGroup));
+                }
+                if (pair || format == DataFileFormatType.Audited)
+                {
+                    rows.Add(Row("AUDITED", unit ? selected.AuditedGroup : Report.OverallAuditedGroup));
+                }
+                if (pair || format == DataFileFormatType.Difference)
+                {
+                    rows.Add(Row("DIFFERENCE", unit ? selected.DifferenceGroup : Report.OverallDifferenceGroup));
+                }
+                return rows;
+            }
+        }
+
+        static object Row(string name, GroupData group)
+        {
+            return new
+            {
+                Group = name, Mean = group.Group_Mean, StandardDeviation = group.Group_StandardDeviation, PointEstimate = group.Group_PointEstimate,
+                StandardError = group.Group_StandardError,
+                Lower80 = group.EightyPercent_Confidence.LowerLimit, Upper80 = group.EightyPercent_Confidence.UpperLimit,
+                Lower90 = group.NinetyPercent_Confidence.LowerLimit, Upper90 = group.NinetyPercent_Confidence.UpperLimit,
+                Lower95 = group.NinetyFivePercent_Confidence.LowerLimit, Upper95 = group.NinetyFivePercent_Confidence.UpperLimit,
+            };
+        }
+    }
+}
