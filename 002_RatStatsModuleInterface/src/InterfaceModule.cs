@@ -56,6 +56,8 @@ namespace RatStats.Module.Interface
                     { "VariableAppraisals.RHCTwoStageReportView", () => new RHCTwoStageReportView(new RHCTwoStageReportViewModel(regionManager)) },
                     { "VariableAppraisals.StratifiedClusterView", () => new StratifiedClusterView(new StratifiedClusterViewModel(regionManager)) },
                     { "VariableAppraisals.StratifiedClusterReportView", () => new StratifiedClusterReportView(new StratifiedClusterReportViewModel(regionManager)) },
+                    { "VariableAppraisals.StratifiedMultistageView", () => new StratifiedMultistageView(new StratifiedMultistageViewModel(regionManager)) },
+                    { "VariableAppraisals.StratifiedMultistageReportView", () => new StratifiedMultistageReportView(new StratifiedMultistageReportViewModel(regionManager)) },
                     { "VariableAppraisals.TwoStageUnrestrictedReportView", () => new TwoStageUnrestrictedReportView(new TwoStageUnrestrictedReportViewModel(regionManager)) },
                     { "VariableAppraisals.TwoStageUnrestrictedView", () => new TwoStageUnrestrictedView(new TwoStageUnrestrictedViewModel(regionManager)) },
                 };

@@ -95,6 +95,10 @@ namespace RatStats.Module.Interface.Views.VariableAppraisals
             }
 
         }
+    
+        private void TextOutput_Click(object sender, RoutedEventArgs e)
+        {
+            ((StratifiedMultistageViewModel)DataContext).TextFileOutputPath = ViewSupport.AskPath((System.Windows.Controls.CheckBox)sender, ".txt", "Text File (*.txt)|*.txt");
+        }
     }
-
 }

@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Linq;
+using NPOI.XSSF.UserModel;
+using Prism.Regions;
+using RatStats.Module.Infastructure.Enums;
+using RatStats.Module.Infastructure.Reports.VariableAppraisals;
+using RatStats.Module.Infastructure.VariableAppraisal.RHCTwoStageSupport;
+using RatStats.Module.Infastructure.VariableAppraisal.StratifiedClusterSupport;
+using RatStats.Module.Infastructure.VariableAppraisal.StratifiedMultistageSupport;
+using RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSupport;
+using RatStats.Module.Interface.ViewModels.VariableAppraisals;
+using Xunit;
+
+namespace RatStats.Tests
+{
+    public class VariableAppraisalTests
+    {
+        static string TempFile(string extension, params string[] lines)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        static T Report<T>(RecordingRegionManager regions, string view)
+        {
+            Assert.Equal(view, regions.Requests.Last().Target);
+            return (T)regions.Requests.Last().Parameters["ReportData"];
+        }
+
+        static TwoStageUnrestrictedViewModel TwoStage(RecordingRegionManager regions, DataFileFormatType format, string[] data, params string[] frame)
+        {
+            return new TwoStageUnrestrictedViewModel(regions)
+            {
+                DataFileInputPath = TempFile(".csv", data), DataFileSelectedFileType = SupportedFileType.Csv, SelectedDataFileFormatType = format,
+                DataFirstColumn = 1, DataSecondColumn = 2,
+                UniverseFileInputPath = TempFile(".csv", frame), UniverseFileSelectedFileType = SupportedFileType.Csv,
+                UniverseSizeColumn = 2, SampleSizeColumn = 3,
+                NumberOfPrimaryUnitsInSample = 2, NumberOfPrimaryUnitsInUniverse = 5,
+                SelectedSecondaryUnitsInUniverseType = SecondaryUnitsInUniverseType.AllOne,
+            };
+        }
+
+        [Fact]
+        public void TwoStageUnrestrictedEstimatesEachPrimaryUnitAndTheirSum()
+        {
+            // Unit 1: 10 secondary units, 3 sampled (10, 20, 30): mean 20, estimate 200, standard
+            // deviation 10, standard error 10/√3·√(7/10). Unit 2: 20 units, 2 sampled (5, 15):
+            // mean 10, estimate 200.
+            var regions = new RecordingRegionManager();
+            TwoStage(regions, DataFileFormatType.ExaminedAmt, new[] { "10", "20", "30", "5", "15" }, "1,10,3", "2,20,2").Process();
+            var report = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView");
+
+            Assert.Equal(new[] { 200.0, 200.0 }, report.MyPrimaryUnits.Select(u => u.ExaminedGroup.Group_PointEstimate));
+            Assert.Equal(10, report.MyPrimaryUnits[0].ExaminedGroup.Group_StandardDeviation, 9);
+            Assert.Equal(10 / Math.Sqrt(3) * Math.Sqrt(0.7), report.MyPrimaryUnits[0].ExaminedGroup.Group_StandardError, 9);
+            Assert.Equal(400, report.OverallExaminedGroup.Group_PointEstimate, 9);
+            Assert.Contains("       200", new TwoStageUnrestricted_TXT(report).TransformText());
+
+            var reportViewModel = new TwoStageUnrestrictedReportViewModel(regions);
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            Func<object, string, object> field = (row, name) => row.GetType().GetProperty(name).GetValue(row);
+            Assert.Equal(400.0, field(Assert.Single(reportViewModel.Groups), "PointEstimate"));
+            reportViewModel.SelectionType = PrimaryUnitSelectionType.Select;
+            reportViewModel.SelectedPrimaryUnitIndex = 1;
+            Assert.Equal(10.0, field(reportViewModel.Groups[0], "Mean"));
+        }
+
+        [Fact]
+        public void TwoStageUnrestrictedReadsEachPairFormatsColumns()
+        {
+            // Examined 10 and audited 8 with "examined and difference" (the second column is the
+            // audited amount on this screen), and with "examined and audited" (its second column
+            // is the difference): both give a difference of 2 and an audited value of 8.
+            foreach (var format in new[] { DataFileFormatType.ExaminedDifference, DataFileFormatType.ExaminedAudited })
+            {
+                string second = format == DataFileFormatType.ExaminedDifference ? "8" : "2";
+                var regions = new RecordingRegionManager();
+                TwoStage(regions, format, new[] { "10," + second, "10," + second, "10," + second, "10," + second }, "1,10,2", "2,10,2").Process();
+                var row = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView").MyPrimaryUnits[0].DataRows[0];
+                Assert.Equal(new[] { 10.0, 8, 2 }, new[] { row.ExaminedValue, row.AuditedValue, row.DifferenceValue });
+            }
+        }
+
+        [Fact]
+        public void TwoStageUnrestrictedRejectsASampleLargerThanItsUnitOrData()
+        {
+            var larger = TwoStage(new RecordingRegionManager(), DataFileFormatType.ExaminedAmt, new[] { "1", "2", "3" }, "1,2,3", "2,2,1");
+            Assert.ThrowsAny<Exception>(() => larger.Process());
+            var shortData = TwoStage(new RecordingRegionManager(), DataFileFormatType.ExaminedAmt, new[] { "1", "2", "3" }, "1,10,3", "2,10,2");
+            Assert.ThrowsAny<Exception>(() => shortData.Process());
+        }
+
+        [Fact]
+        public void RhcTwoStageWeightsEachUnitByItsGroup()
+        {
+            // Unit A: 10 secondary units, sample 2 (5, 7), size 4 in a group of size 10: 10/4·6·10 = 150.
+            // Unit B: 20 secondary units, sample 3 (1, 2, 3), size 5 in a group of 10: 10/5·2·20 = 80.
+            var regions = new RecordingRegionManager();
+            var viewModel = new RHCTwoStageViewModel(regions)
+            {
+                DataFileInputPath = TempFile(".txt", "5", "7", "1", "2", "3"), DataFileSelectedFileType = SupportedFileType.TXT,
+                SelectedDataFileFormatType = DataFileFormatType.EXAMINED_ONLY, DataFirstColumn = 1,
+                PrimaryUnitFileInputPath = TempFile(".txt", "A 10 2 4 10 3", "B 20 3 5 10 2"), PrimaryUnitFileSelectedFileType = SupportedFileType.TXT,
+                NumberOfPrimaryUnitsInSample = 2,
+            };
+            viewModel.Process();
+            var report = Report<RHCTwoStage>(regions, "VariableAppraisals.RHCTwoStageReportView");
+            Assert.Equal(new[] { 150m, 80m }, report.MyPrimaryUnits.Select(u => decimal.Round(u.ExaminedGroup.Group_PointEstimate, 6)));
+            Assert.Equal(230m, decimal.Round(report.OverallExaminedGroup.Group_PointEstimate, 6));
+            Assert.Contains("230", new RHCTwoStage_TXT(report).TransformText());
+        }
+
+        [Fact]
+        public void StratifiedClusterEstimatesStrataWritesExcelAndShowsAStratum()
+        {
+            // S1: 100 clusters, 2 sampled (50, 70): 100/2·120 = 6,000, variance 100²·98/200·200.
+            // S2: 50 clusters, 2 sampled (20, 30): 50/2·50 = 1,250, variance 50²·48/100·50.
+            var regions = new RecordingRegionManager();
+            var viewModel = new StratifiedClusterViewModel(regions)
+            {
+                NumberOfStrata = 2, DataFileSelectedFileType = SupportedFileType.Text,
+                DataFileInputPath = TempFile(".txt", "S1 100 2", "C1 10 50", "C2 12 70", "S2 50 2", "C3 5 20", "C4 6 30"),
+            };
+            viewModel.Process();
+            var report = Report<StratifiedCluster>(regions, "VariableAppraisals.StratifiedClusterReportView");
+            // The Excel output as Process writes it when asked (its check box opens a dialog).
+            report.ExcelFileOutputPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            viewModel.ExportToExcel(report);
+
+            Assert.Equal(new[] { 6000.0, 1250 }, report.MyStrata.Select(s => s.PointEstimate));
+            Assert.Equal(7250, report.OverallPointEstimate, 9);
+            Assert.Equal(Math.Sqrt(980000 + 60000), report.OverallStandardError, 6);
+            using (var stream = File.OpenRead(report.ExcelFileOutputPath))
+            {
+                var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                Assert.Equal("S2", sheet.GetRow(2).GetCell(0).StringCellValue);
+                Assert.Equal("OVERALL", sheet.GetRow(3).GetCell(0).StringCellValue);
+                Assert.Equal(7250, sheet.GetRow(3).GetCell(6).NumericCellValue, 9);
+            }
+
+            var reportViewModel = new StratifiedClusterReportViewModel(regions);
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            reportViewModel.UserSelectedStratumIndex = 1;
+            Assert.Equal("S2", reportViewModel.SelectedStratum.Identification);
+            reportViewModel.UserStratumSelectionType = StratumSelectionType.OverallCalc;
+            Assert.Null(reportViewModel.SelectedStratum);
+        }
+
+        [Fact]
+        public void StratifiedMultistageCombinesTheStrata()
+        {
+            // Point estimates 1,000 and 3,000 with standard errors 30 and 40: 4,000 ± z·50.
+            string strata = TempFile(".txt", "1000 30", "3000 40");
+            var regions = new RecordingRegionManager();
+            var viewModel = new StratifiedMultistageViewModel(regions) { SelectedConfidenceLevelType = ConfidenceLevelType.Custom, CustomConfidenceLevel = 99 };
+            viewModel.LoadStrataData(strata);
+            Assert.Equal(2, viewModel.NumberOfStrata);
+            viewModel.TextFileOutput = true;
+            viewModel.TextFileOutputPath = TempFile(".txt");
+            Assert.True(viewModel.ReadyToProceed());
+            viewModel.Process();
+            var report = Report<StratifiedMultistage>(regions, "VariableAppraisals.StratifiedMultistageReportView");
+
+            Assert.Equal(4000, report.OverallPointEstimate, 9);
+            Assert.Equal(50, report.OverallStandardError, 9);
+            Assert.Equal(4000 - 1.95996398454 * 50, report.NinetyFivePercent_Confidence.LowerLimit, 6);
+            Assert.Equal(2.5758293035489 * 50 / 4000, report.CustomPercent_Confidence.PrecisionPercent.Value, 6);
+            string text = File.ReadAllText(viewModel.TextFileOutputPath);
+            Assert.Contains("4,000", text);
+            Assert.Contains("3.22%", text);
+        }
+
+        [Fact]
+        public void StratifiedMultistageRejectsAStrataRowMissingAField()
+        {
+            var viewModel = new StratifiedMultistageViewModel(new RecordingRegionManager());
+            var error = Assert.Throws<Exception>(() => viewModel.LoadStrataData(TempFile(".txt", "1000 30", "3000")));
+            Assert.Contains("Missing Data in Row 2", error.Message);
+        }
+    }
+}
