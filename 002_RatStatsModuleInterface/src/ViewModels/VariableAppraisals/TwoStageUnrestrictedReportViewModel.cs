@@ -107,23 +107,29 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 bool unit = SelectionType == PrimaryUnitSelectionType.Select && SelectedPrimaryUnitIndex >= 0 && SelectedPrimaryUnitIndex < Report.MyPrimaryUnits.Count;
                 PrimaryUnit selected = unit ? Report.MyPrimaryUnits[SelectedPrimaryUnitIndex] : null;
-                DataFileFormatType format = Report.SelectedDataFileFormat;
-                bool pair = format == DataFileFormatType.ExaminedAudited || format == DataFileFormatType.ExaminedDifference || format == DataFileFormatType.AuditedDifference;
+                bool[] shown = GroupsShown(Report.SelectedDataFileFormat);
                 var rows = new List<object>();
-                if (pair || format == DataFileFormatType.Examined)
+                if (shown[0])
                 {
                     rows.Add(Row("EXAMINED", unit ? selected.ExaminedGroup : Report.OverallExaminedGroup));
                 }
-                if (pair || format == DataFileFormatType.Audited)
+                if (shown[1])
                 {
                     rows.Add(Row("AUDITED", unit ? selected.AuditedGroup : Report.OverallAuditedGroup));
                 }
-                if (pair || format == DataFileFormatType.Difference)
+                if (shown[2])
                 {
                     rows.Add(Row("DIFFERENCE", unit ? selected.DifferenceGroup : Report.OverallDifferenceGroup));
                 }
                 return rows;
             }
+        }
+
+        /// <summary>Which of the examined, audited and difference groups a data format holds: all three for a pair of columns.</summary>
+        public static bool[] GroupsShown(DataFileFormatType format)
+        {
+            bool pair = format == DataFileFormatType.ExaminedAudited || format == DataFileFormatType.ExaminedDifference || format == DataFileFormatType.AuditedDifference;
+            return new[] { pair || format == DataFileFormatType.Examined, pair || format == DataFileFormatType.Audited, pair || format == DataFileFormatType.Difference };
         }
 
         static object Row(string name, GroupData group)

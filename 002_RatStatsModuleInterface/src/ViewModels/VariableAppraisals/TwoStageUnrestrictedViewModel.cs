@@ -1550,7 +1550,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         /// Reads frame size and sample size per primary unit from a delimited text file, using
         /// 1-based column numbers, and applies the same row checks as the Excel reader.
         /// </summary>
-        private UniverseData ProcessUniverseTextFile()
+        public UniverseData ProcessUniverseTextFile()
         {
             UniverseData UD = new UniverseData();
 
