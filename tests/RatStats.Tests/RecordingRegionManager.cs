@@ -1,5 +1,10 @@
 using System.Collections.Generic;
 using Prism.Regions;
+using Xunit;
+
+// The jobs share one Excel application, whose active workbook is the one opened last: tests that
+// open workbooks must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RatStats.Tests
 {
