@@ -118,6 +118,13 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void BoundaryNeedsARowForEachStratum()
+        {
+            var error = Assert.Throws<Exception>(() => Boundary(StratifiedVariableBoundaryOptimizationType.EQUAL_ALLOCATION, null, strata: 10, rows: 5));
+            Assert.Contains("no more than the 5 rows", error.Message);
+        }
+
+        [Fact]
         public void BoundaryScreenRejectsASeedOutOfRange()
         {
             var viewModel = new StratifiedVariableBoundaryViewModel(new RecordingRegionManager())
