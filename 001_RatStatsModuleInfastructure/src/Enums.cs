@@ -6,11 +6,12 @@ namespace RatStats.Module.Infastructure.Enums
     public enum SupportedFileType
     {
         UnsupportedFileType, UNSUPPORTED = UnsupportedFileType, Unknown = UnsupportedFileType,
-        NoneSelected, NotSelected = NoneSelected, SELECT = NoneSelected, Select_Type = NoneSelected, ChooseAFile = NoneSelected,
-        Text, TXT = Text, Txt = Text, txt = Text, SpaceDelimited = Text,
+        // The RHC two-stage view skips its column checks for "zip and txt" as the two-stage view
+        // does for Excel and no file: txt is no file chosen, zip an .xlsx workbook.
+        NoneSelected, NotSelected = NoneSelected, SELECT = NoneSelected, Select_Type = NoneSelected, ChooseAFile = NoneSelected, txt = NoneSelected,
+        Text, TXT = Text, Txt = Text, SpaceDelimited = Text,
         DAT, Dat = DAT, TabDelimited = DAT,
         CSV, Csv = CSV, Comma = CSV, CommaDelimited = CSV,
-        // An .xlsx workbook is a zip package.
         Excel, EXCEL = Excel, XLS = Excel, XLSX = Excel, Excel_xlsx = Excel, zip = Excel
     }
 

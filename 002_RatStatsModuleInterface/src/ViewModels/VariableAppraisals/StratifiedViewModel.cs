@@ -28,8 +28,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 
         protected override void AddChecks(List<ReadyToProceedError> errors)
         {
-            UniverseSize = 1;
-            base.AddChecks(errors);
+            AddDataFileChecks(errors);
             if (UniverseFileInputPath.Length == 0 || UniverseFileSelectedFileType == SupportedFileType.NoneSelected)
             {
                 errors.Add(new ReadyToProceedError("UniverseFileInputPathTextBox", "You must select a strata file"));

@@ -48,7 +48,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         decimal _TwoSidedConfidenceLevelPercent = 90;
         public decimal TwoSidedConfidenceLevelPercent { get { return _TwoSidedConfidenceLevelPercent; } set { SetProperty(ref _TwoSidedConfidenceLevelPercent, value); } }
 
-        /// <summary>The data file's checks; the universe size is checked unless the strata give it.</summary>
+        /// <summary>The universe size and the data file's checks.</summary>
         public new bool ReadyToProceed()
         {
             var errors = new List<ReadyToProceedError>();
@@ -64,6 +64,11 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 errors.Add(new ReadyToProceedError("UniverseSizeTextBox", "The universe size must be greater than zero"));
             }
+            AddDataFileChecks(errors);
+        }
+
+        protected void AddDataFileChecks(List<ReadyToProceedError> errors)
+        {
             if (SelectedDataFileFormatType == DataFileFormatType.NoneSelected)
             {
                 errors.Add(new ReadyToProceedError("DataFileFormatBorder", "You must select a data file format"));
