@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Win32;
 using RatStats.Module.Infastructure;
@@ -15,7 +17,7 @@ namespace RatStats.Module.Interface.Views
     public static class ViewSupport
     {
         /// <summary>True when a named, enabled text box holds text that did not convert.</summary>
-        public static bool HasInputErrors(FrameworkElement view, IEnumerable<string> names)
+        private static bool HasInputErrors(FrameworkElement view, IEnumerable<string> names)
         {
             return names.Select(view.FindName).OfType<TextBox>().Any(box => box.IsEnabled && Validation.GetErrors(box).Count > 0);
         }
@@ -33,12 +35,44 @@ namespace RatStats.Module.Interface.Views
             }
         }
 
-        public static void MarkErrors(FrameworkElement view, IEnumerable<ReadyToProceedError> errors)
+        private static void MarkErrors(FrameworkElement view, IEnumerable<ReadyToProceedError> errors)
         {
             foreach (Control control in errors.Select(e => view.FindName(e.BindingName)).OfType<Control>())
             {
                 control.BorderBrush = Brushes.Red;
                 control.BorderThickness = new Thickness(2);
+            }
+        }
+
+        /// <summary>
+        /// The Process button: stops on text that did not convert (the view model still holds the
+        /// last good value), outlines what the view model's check finds, else runs the job with a
+        /// wait cursor and shows its failure in a message box.
+        /// </summary>
+        public static void Process(FrameworkElement view, IEnumerable<string> names, Func<bool> readyToProceed, Func<IEnumerable<ReadyToProceedError>> errors, Action process, string caption = "")
+        {
+            if (HasInputErrors(view, names))
+            {
+                return;
+            }
+            ClearOutlines(view, names);
+            if (!readyToProceed())
+            {
+                MarkErrors(view, errors());
+                return;
+            }
+            try
+            {
+                view.Cursor = Cursors.Wait;
+                process();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, caption);
+            }
+            finally
+            {
+                view.Cursor = Cursors.Arrow;
             }
         }
 

@@ -19,35 +19,15 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
     /// 80, 90, 95 percent and a custom level, two-sided or one-sided. The view asks for the output
     /// path; this class holds no WPF type.
     /// </summary>
-    public class UnrestrictedViewModel : BindableBase, INavigationAware
+    public class UnrestrictedViewModel : InputViewModel
     {
-        private readonly IRegionManager MyRegionManager;
 
         public UnrestrictedViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "AttributeAppraisals.UnrestrictedReportView")
         {
         }
 
-        /// <summary>Coming back from the report keeps the fields; any other arrival clears them.</summary>
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
-        {
-            if (navigationContext.Parameters == null || navigationContext.Parameters["SourceViewName"] == null
-                || navigationContext.Parameters["SourceViewName"].ToString() != "AttributeAppraisals.UnrestrictedReportView")
-            {
-                ResetFields();
-            }
-        }
-
-        public void ResetFields()
+        public override void ResetFields()
         {
             AuditReviewTitle = "";
             UniverseSize = 0;
@@ -58,14 +38,7 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
             SelectedConfidenceIntervalType = ConfidenceIntervalType.TwoSided;
             TextFileOutput = false;
             TextFileOutputPath = "";
-            Errors = new List<ReadyToProceedError>();
-            OnPropertyChanged("ErrorsWithText");
-        }
-
-        public void GoHome()
-        {
-            ResetFields();
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
+            ClearErrors();
         }
 
         string _AuditReviewTitle = "";
@@ -95,14 +68,6 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
         string _TextFileOutputPath = "";
         public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
-        List<ReadyToProceedError> _Errors = new List<ReadyToProceedError>();
-        public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
-
-        public List<ReadyToProceedError> ErrorsWithText
-        {
-            get { return _Errors.Where(e => e.ErrorContent.Length > 0).ToList(); }
-        }
-
         /// <summary>Each error's BindingName is the name of the control it marks.</summary>
         public bool ReadyToProceed()
         {
@@ -124,9 +89,7 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
             {
                 _Errors.Add(new ReadyToProceedError("CustomConfidenceLevelTextBox", "The custom confidence level must be greater than 0 and less than 100 percent"));
             }
-            OnPropertyChanged("Errors");
-            OnPropertyChanged("ErrorsWithText");
-            return _Errors.Count == 0;
+            return ShowErrors();
         }
 
         /// <summary>

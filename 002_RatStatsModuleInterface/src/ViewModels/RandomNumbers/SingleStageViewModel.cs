@@ -17,35 +17,15 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
     /// seeded by the user or the clock, written as text, CSV or Excel. The view asks for the output
     /// paths; this class holds no WPF type.
     /// </summary>
-    public class SingleStageViewModel : BindableBase, INavigationAware
+    public class SingleStageViewModel : InputViewModel
     {
-        readonly IRegionManager MyRegionManager;
 
         public SingleStageViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "RandomNumbers.SingleStageReportView")
         {
         }
 
-        /// <summary>Coming back from the report keeps the fields; any other arrival clears them.</summary>
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
-        {
-            if (navigationContext.Parameters == null || navigationContext.Parameters["SourceViewName"] == null
-                || navigationContext.Parameters["SourceViewName"].ToString() != "RandomNumbers.SingleStageReportView")
-            {
-                ResetFields();
-            }
-        }
-
-        public void ResetFields()
+        public override void ResetFields()
         {
             SelectedSeedGenerationType = SeedGenerationType.NoSelect;
             UserProvidedSeed = null;
@@ -60,14 +40,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             CSVFileOutputPath = "";
             ExcelFileOutput = false;
             ExcelFileOutputPath = "";
-            Errors = new List<ReadyToProceedError>();
-            OnPropertyChanged("ErrorsWithText");
-        }
-
-        public void GoHome()
-        {
-            ResetFields();
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
+            ClearErrors();
         }
 
         SeedGenerationType _SelectedSeedGenerationType;
@@ -125,14 +98,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
 
         string _ExcelFileOutputPath = "";
         public string ExcelFileOutputPath { get { return _ExcelFileOutputPath; } set { SetProperty(ref _ExcelFileOutputPath, value); } }
-
-        List<ReadyToProceedError> _Errors = new List<ReadyToProceedError>();
-        public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
-
-        public List<ReadyToProceedError> ErrorsWithText
-        {
-            get { return _Errors.Where(e => e.ErrorContent.Length > 0).ToList(); }
-        }
 
         /// <summary>
         /// The multi-step screen's rules for one frame. Each error's BindingName is the name of
@@ -198,9 +163,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 _Errors.Add(new ReadyToProceedError("CSVOutputCheckBox", ""));
                 _Errors.Add(new ReadyToProceedError("ExcelOutputCheckBox", ""));
             }
-            OnPropertyChanged("Errors");
-            OnPropertyChanged("ErrorsWithText");
-            return _Errors.Count == 0;
+            return ShowErrors();
         }
 
         /// <summary>

@@ -17,35 +17,15 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
     /// range. Rates and ranges are percents. The view asks for the output path; this class holds
     /// no WPF type.
     /// </summary>
-    public class AttributeSampleSizeViewModel : BindableBase, INavigationAware
+    public class AttributeSampleSizeViewModel : InputViewModel
     {
-        private readonly IRegionManager MyRegionManager;
 
         public AttributeSampleSizeViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "SampleSizeDetermination.AttributeSampleSizeReportView")
         {
         }
 
-        /// <summary>Coming back from the report keeps the fields; any other arrival clears them.</summary>
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
-        {
-            if (navigationContext.Parameters == null || navigationContext.Parameters["SourceViewName"] == null
-                || navigationContext.Parameters["SourceViewName"].ToString() != "SampleSizeDetermination.AttributeSampleSizeReportView")
-            {
-                ResetFields();
-            }
-        }
-
-        public void ResetFields()
+        public override void ResetFields()
         {
             UniverseSize = 0;
             AnticipatedRateOfOccurrence = 0;
@@ -58,14 +38,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             ConfidenceLevel_Custom = 0;
             TextFileOutput = false;
             TextFileOutputPath = "";
-            Errors = new List<ReadyToProceedError>();
-            OnPropertyChanged("ErrorsWithText");
-        }
-
-        public void GoHome()
-        {
-            ResetFields();
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
+            ClearErrors();
         }
 
         long _UniverseSize;
@@ -101,14 +74,6 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         string _TextFileOutputPath = "";
         public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
-        List<ReadyToProceedError> _Errors = new List<ReadyToProceedError>();
-        public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
-
-        public List<ReadyToProceedError> ErrorsWithText
-        {
-            get { return _Errors.Where(e => e.ErrorContent.Length > 0).ToList(); }
-        }
-
         /// <summary>The BindingNames are those the view outlines.</summary>
         public bool ReadyToProceed()
         {
@@ -133,9 +98,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             {
                 _Errors.Add(new ReadyToProceedError("ConfidenceLevel_Custom", "The custom confidence level must be a positive number less than 100"));
             }
-            OnPropertyChanged("Errors");
-            OnPropertyChanged("ErrorsWithText");
-            return _Errors.Count == 0;
+            return ShowErrors();
         }
 
         /// <summary>

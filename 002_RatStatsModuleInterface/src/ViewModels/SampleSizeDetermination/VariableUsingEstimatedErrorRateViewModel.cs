@@ -17,35 +17,15 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
     /// standard deviation and the anticipated error rate (percent). The view asks for the output
     /// path; this class holds no WPF type.
     /// </summary>
-    public class VariableUsingEstimatedErrorRateViewModel : BindableBase, INavigationAware
+    public class VariableUsingEstimatedErrorRateViewModel : InputViewModel
     {
-        private readonly IRegionManager MyRegionManager;
 
         public VariableUsingEstimatedErrorRateViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "SampleSizeDetermination.VariableUsingEstimatedErrorRateReportView")
         {
         }
 
-        /// <summary>Coming back from the report keeps the fields; any other arrival clears them.</summary>
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
-        {
-            if (navigationContext.Parameters == null || navigationContext.Parameters["SourceViewName"] == null
-                || navigationContext.Parameters["SourceViewName"].ToString() != "SampleSizeDetermination.VariableUsingEstimatedErrorRateReportView")
-            {
-                ResetFields();
-            }
-        }
-
-        public void ResetFields()
+        public override void ResetFields()
         {
             UniverseSize = 0;
             AnticipatedErrorRate = 0;
@@ -57,14 +37,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             Precision_Custom = 0;
             TextFileOutput = false;
             TextFileOutputPath = "";
-            Errors = new List<ReadyToProceedError>();
-            OnPropertyChanged("ErrorsWithText");
-        }
-
-        public void GoHome()
-        {
-            ResetFields();
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
+            ClearErrors();
         }
 
         double _UniverseSize;
@@ -107,14 +80,6 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         string _TextFileOutputPath = "";
         public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
-        List<ReadyToProceedError> _Errors = new List<ReadyToProceedError>();
-        public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
-
-        public List<ReadyToProceedError> ErrorsWithText
-        {
-            get { return _Errors.Where(e => e.ErrorContent.Length > 0).ToList(); }
-        }
-
         /// <summary>The BindingNames are those the view outlines; a custom value out of range marks its group.</summary>
         public bool ReadyToProceed()
         {
@@ -151,9 +116,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             {
                 _Errors.Add(new ReadyToProceedError("PrecisionMissing", "The custom precision must be a positive number less than 100"));
             }
-            OnPropertyChanged("Errors");
-            OnPropertyChanged("ErrorsWithText");
-            return _Errors.Count == 0;
+            return ShowErrors();
         }
 
         /// <summary>

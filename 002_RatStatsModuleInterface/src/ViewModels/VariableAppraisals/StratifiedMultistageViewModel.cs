@@ -21,37 +21,17 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
     /// √ΣSE² and its limits at 80, 90, 95 percent and a custom level. The strata-file methods
     /// without a path ask for one; the view asks for the text output path.
     /// </summary>
-    public class StratifiedMultistageViewModel : BindableBase, INavigationAware
+    public class StratifiedMultistageViewModel : InputViewModel
     {
-        private readonly IRegionManager MyRegionManager;
         public int MyStrataDataErrors = 0;
 
         public StratifiedMultistageViewModel(IRegionManager regionManager)
+            : base(regionManager, "VariableAppraisals.StratifiedMultistageReportView")
         {
-            MyRegionManager = regionManager;
             ResetFields();
         }
 
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
-        {
-        }
-
-        /// <summary>Coming back from the report keeps the fields; any other arrival clears them.</summary>
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
-        {
-            if (navigationContext.Parameters == null || navigationContext.Parameters["SourceViewName"] == null
-                || navigationContext.Parameters["SourceViewName"].ToString() != "VariableAppraisals.StratifiedMultistageReportView")
-            {
-                ResetFields();
-            }
-        }
-
-        public void ResetFields()
+        public override void ResetFields()
         {
             AuditReviewTitle = "";
             TextFileInputPath = "";
@@ -61,14 +41,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             CustomConfidenceLevel = 80;
             TextFileOutput = false;
             TextFileOutputPath = "";
-            Errors = new List<ReadyToProceedError>();
-            OnPropertyChanged("ErrorsWithText");
-        }
-
-        public void GoHome()
-        {
-            ResetFields();
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
+            ClearErrors();
         }
 
         string _AuditReviewTitle = "";
@@ -104,14 +77,6 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         string _TextFileOutputPath = "";
         public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
-        List<ReadyToProceedError> _Errors = new List<ReadyToProceedError>();
-        public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
-
-        public List<ReadyToProceedError> ErrorsWithText
-        {
-            get { return _Errors.Where(e => e.ErrorContent.Length > 0).ToList(); }
-        }
-
         public bool ReadyToProceed()
         {
             _Errors = new List<ReadyToProceedError>();
@@ -131,9 +96,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 _Errors.Add(new ReadyToProceedError("TextOutputCheckBox", "Your text file output would overwrite your strata input file"));
             }
-            OnPropertyChanged("Errors");
-            OnPropertyChanged("ErrorsWithText");
-            return _Errors.Count == 0;
+            return ShowErrors();
         }
 
         /// <summary>Fills the report data, writes the text report when asked and shows the report.</summary>

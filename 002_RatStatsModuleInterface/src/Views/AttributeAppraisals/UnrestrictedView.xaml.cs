@@ -1,7 +1,5 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using RatStats.Module.Interface.ViewModels.AttributeAppraisals;
 
 namespace RatStats.Module.Interface.Views.AttributeAppraisals
@@ -27,29 +25,7 @@ namespace RatStats.Module.Interface.Views.AttributeAppraisals
 
         private void Process_Button_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewSupport.HasInputErrors(this, Marked))
-            {
-                return;
-            }
-            ViewSupport.ClearOutlines(this, Marked);
-            if (!ViewModel.ReadyToProceed())
-            {
-                ViewSupport.MarkErrors(this, ViewModel.Errors);
-                return;
-            }
-            try
-            {
-                Cursor = Cursors.Wait;
-                ViewModel.Calculate();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            finally
-            {
-                Cursor = Cursors.Arrow;
-            }
+            ViewSupport.Process(this, Marked, ViewModel.ReadyToProceed, () => ViewModel.Errors, ViewModel.Calculate);
         }
 
         private void Cancel_Button_Click(object sender, RoutedEventArgs e)

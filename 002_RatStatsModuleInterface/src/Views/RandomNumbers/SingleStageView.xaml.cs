@@ -1,7 +1,5 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using RatStats.Module.Interface.ViewModels.RandomNumbers;
 
 namespace RatStats.Module.Interface.Views.RandomNumbers
@@ -28,30 +26,7 @@ namespace RatStats.Module.Interface.Views.RandomNumbers
 
         private void Process_Button_Click(object sender, RoutedEventArgs e)
         {
-            // A box whose text did not convert still holds its last good value in the view model.
-            if (ViewSupport.HasInputErrors(this, Marked))
-            {
-                return;
-            }
-            ViewSupport.ClearOutlines(this, Marked);
-            if (!ViewModel.ReadyToProceed())
-            {
-                ViewSupport.MarkErrors(this, ViewModel.Errors);
-                return;
-            }
-            try
-            {
-                Cursor = Cursors.Wait;
-                ViewModel.Process();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-            finally
-            {
-                Cursor = Cursors.Arrow;
-            }
+            ViewSupport.Process(this, Marked, ViewModel.ReadyToProceed, () => ViewModel.Errors, ViewModel.Process);
         }
 
         private void Clear_Fields_Button_Click(object sender, RoutedEventArgs e)

@@ -1,7 +1,5 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using RatStats.Module.Interface.ViewModels.VariableAppraisals;
 
 namespace RatStats.Module.Interface.Views.VariableAppraisals
@@ -21,30 +19,8 @@ namespace RatStats.Module.Interface.Views.VariableAppraisals
 
         private void Process_Button_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewSupport.HasInputErrors(this, Marked))
-            {
-                return;
-            }
-            ViewSupport.ClearOutlines(this, Marked);
             var viewModel = (StratifiedViewModel)DataContext;
-            if (!viewModel.ReadyToProceed())
-            {
-                ViewSupport.MarkErrors(this, viewModel.Errors);
-                return;
-            }
-            try
-            {
-                Cursor = Cursors.Wait;
-                viewModel.Process();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message, "Processing Data Error");
-            }
-            finally
-            {
-                Cursor = Cursors.Arrow;
-            }
+            ViewSupport.Process(this, Marked, viewModel.ReadyToProceed, () => viewModel.Errors, viewModel.Process, "Processing Data Error");
         }
 
         private void Cancel_Button_Click(object sender, RoutedEventArgs e)
