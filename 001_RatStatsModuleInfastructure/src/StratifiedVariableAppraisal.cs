@@ -28,6 +28,8 @@ namespace RatStats.Module.Infastructure
         public string AuditReviewName;
         public string DataFileInputFileName;
         public DataFileFormatType SelectedDataFileFormat;
+        public bool TextFileOutput;
+        public string TextFileOutputPath;
         public List<StratifiedVariableAppraisalDataset> Strata = new List<StratifiedVariableAppraisalDataset>();
         public int OverallSampleSize;
         public long OverallUniverseSize;

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
+using Prism.Regions;
 using RatStats.Module.Infastructure.Reports.VariableAppraisals;
 using RatStats.Module.Interface.ViewModels.VariableAppraisals;
 using Xunit;
@@ -88,6 +90,9 @@ namespace RatStats.Tests
             // of 600. Overall 400·14.5 + 600·19 = 17,200 with SE √Σ(N_h·SE_h)².
             var regions = new RecordingRegionManager();
             var viewModel = Stratified(regions, "1,400,4", "2,600,6");
+            // A text report asked for, as the save dialog that TextFileOutput opens leaves it.
+            typeof(TwoStageUnrestrictedViewModel).GetField("_TextFileOutput", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, true);
+            viewModel.TextFileOutputPath = TempFile(".txt");
             Assert.True(viewModel.ReadyToProceed());
             viewModel.Process();
             Assert.Equal("VariableAppraisals.StratifiedReportView", regions.Requests.Last().Target);
@@ -106,7 +111,15 @@ namespace RatStats.Tests
             Assert.InRange((double)likelihood.UpperLimit, 17.2, 0.4 * 22 + 0.6 * 30);
             Assert.Equal((double)likelihood.LowerChiSquareTarget, (double)likelihood.ELlower, 5);
             Assert.Equal((double)likelihood.UpperChiSquareTarget, (double)likelihood.ELupper, 5);
-            Assert.Contains("17,200.00", new Stratified_TXT(report).TransformText());
+            string text = File.ReadAllText(viewModel.TextFileOutputPath);
+            Assert.Contains("17,200.00", text);
+
+            // The report screen's overall row and its View Text, which opens the written file.
+            var reportViewModel = new StratifiedReportViewModel(regions);
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            Assert.True(reportViewModel.TextFileOutput);
+            Assert.Equal(viewModel.TextFileOutputPath, reportViewModel.TextFileOutputPath);
+            Assert.Contains("STANDARD ERROR" + Screen.Shown(reportViewModel.Groups[0], "VariableAppraisals/StratifiedReportView", "StandardError").PadLeft(35), text);
         }
 
         [Fact]

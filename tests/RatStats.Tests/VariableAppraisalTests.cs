@@ -49,19 +49,30 @@ namespace RatStats.Tests
             // deviation 10, standard error 10/√3·√(7/10). Unit 2: 20 units, 2 sampled (5, 15):
             // mean 10, estimate 200.
             var regions = new RecordingRegionManager();
-            TwoStage(regions, DataFileFormatType.ExaminedAmt, new[] { "10", "20", "30", "5", "15" }, "1,10,3", "2,20,2").Process();
+            // Of 100 secondary units, so the overall row is the universe total 400·5/2 and its
+            // standard error is scaled to the total, as the text report prints them.
+            var viewModel = TwoStage(regions, DataFileFormatType.ExaminedAmt, new[] { "10", "20", "30", "5", "15" }, "1,10,3", "2,20,2");
+            viewModel.SelectedSecondaryUnitsInUniverseType = SecondaryUnitsInUniverseType.Known;
+            viewModel.NumberOfSecondaryUnitsInUniverse = 100;
+            viewModel.Process();
             var report = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView");
 
             Assert.Equal(new[] { 200.0, 200.0 }, report.MyPrimaryUnits.Select(u => u.ExaminedGroup.Group_PointEstimate));
             Assert.Equal(10, report.MyPrimaryUnits[0].ExaminedGroup.Group_StandardDeviation, 9);
             Assert.Equal(10 / Math.Sqrt(3) * Math.Sqrt(0.7), report.MyPrimaryUnits[0].ExaminedGroup.Group_StandardError, 9);
             Assert.Equal(400, report.OverallExaminedGroup.Group_PointEstimate, 9);
-            Assert.Contains("       200", new TwoStageUnrestricted_TXT(report).TransformText());
+            string text = new TwoStageUnrestricted_TXT(report).TransformText();
+            Assert.Contains("       200", text);
 
             var reportViewModel = new TwoStageUnrestrictedReportViewModel(regions);
             reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
             Func<object, string, object> field = (row, name) => row.GetType().GetProperty(name).GetValue(row);
-            Assert.Equal(400.0, field(Assert.Single(reportViewModel.Groups), "PointEstimate"));
+            var overall = Assert.Single(reportViewModel.Groups);
+            string shown = Screen.Shown(overall, "VariableAppraisals/TwoStageUnrestrictedReportView", "PointEstimate");
+            Assert.Equal("1,000", shown);
+            Assert.Contains("100".PadLeft(59) + shown.PadLeft(16), text);
+            Assert.Contains("STANDARD ERROR" + ((double)field(overall, "StandardError")).ToString("#,##0").PadLeft(65), text);
+            Assert.Equal(report.OverallExaminedGroup.Group_StandardError * 100, (double)field(overall, "StandardError"), 9);
             reportViewModel.SelectionType = PrimaryUnitSelectionType.Select;
             reportViewModel.SelectedPrimaryUnitIndex = 1;
             Assert.Equal(10.0, field(reportViewModel.Groups[0], "Mean"));
@@ -109,7 +120,21 @@ namespace RatStats.Tests
             var report = Report<RHCTwoStage>(regions, "VariableAppraisals.RHCTwoStageReportView");
             Assert.Equal(new[] { 150m, 80m }, report.MyPrimaryUnits.Select(u => decimal.Round(u.ExaminedGroup.Group_PointEstimate, 6)));
             Assert.Equal(230m, decimal.Round(report.OverallExaminedGroup.Group_PointEstimate, 6));
-            Assert.Contains("230", new RHCTwoStage_TXT(report).TransformText());
+            string text = new RHCTwoStage_TXT(report).TransformText();
+            Assert.Contains("230", text);
+
+            // The screen shows the first unit, then in Overall mode the overall figures the text report prints.
+            var reportViewModel = new RHCTwoStageReportViewModel(regions);
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            const string view = "VariableAppraisals/RHCTwoStageReportView";
+            Assert.Equal("Point estimate: 150", Screen.Shown(reportViewModel, view, "ExaminedGroupData_PointEst"));
+            reportViewModel.UserPrimaryUnitSelectionType = PrimaryUnitSelectionType.Overall;
+            Assert.Equal("Point estimate: 230", Screen.Shown(reportViewModel, view, "ExaminedOverall_PointEstimate"));
+            string standardError = report.OverallExaminedGroup.StandardError.ToString("#,##0");
+            Assert.NotEqual("0", standardError);
+            Assert.Contains("STANDARD ERROR" + standardError.PadLeft(57), text);
+            Assert.Equal("Std. error: " + standardError, Screen.Shown(reportViewModel, view, "ExaminedOverall_StandardError"));
+            Assert.Contains(Screen.Shown(reportViewModel, view, "ExaminedGroupData_NinetyFivePercent_CI_PercisionPercent") + "%", text);
         }
 
         [Fact]
@@ -169,7 +194,12 @@ namespace RatStats.Tests
             Assert.Equal(2.5758293035489 * 50 / 4000, report.CustomPercent_Confidence.PrecisionPercent.Value, 6);
             string text = File.ReadAllText(viewModel.TextFileOutputPath);
             Assert.Contains("4,000", text);
-            Assert.Contains("3.22%", text);
+
+            var reportViewModel = new StratifiedMultistageReportViewModel(regions);
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            string shown = Screen.Shown(reportViewModel, "VariableAppraisals/StratifiedMultistageReportView", "CustomPercent_CI_PrecisionPercent");
+            Assert.Equal("3.22%", shown);
+            Assert.Contains(shown, text);
         }
 
         [Fact]

@@ -26,6 +26,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 Report = (StratifiedVariableAppraisal)navigationContext.Parameters["ReportData"];
                 Heading = new[] { Report.AuditReviewName, System.IO.Path.GetFileName(Report.DataFileInputFileName), "Date: " + Report.LogTime.ToShortDateString(),
                     "Time: " + Report.LogTime.ToShortTimeString(), "Universe size: " + Report.OverallUniverseSize.ToString("#,##0"), "Sample size: " + Report.OverallSampleSize.ToString("#,##0") };
+                TextFileOutput = Report.TextFileOutput;
+                TextFileOutputPath = Report.TextFileOutputPath;
                 StratumIDs = Report.Strata.Select(s => "Stratum " + s.StratumID).ToList();
                 _SelectedStratumIndex = 0;
                 SelectionType = StratumSelectionType.OverallCalc;

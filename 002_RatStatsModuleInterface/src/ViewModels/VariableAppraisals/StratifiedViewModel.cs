@@ -50,7 +50,9 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 DataFileInputFileName = DataFileInputPath,
                 SelectedDataFileFormat = SelectedDataFileFormatType,
                 TwoSidedConfidenceLevelPercent = TwoSidedConfidenceLevelPercent,
-                LogTime = DateTime.Now
+                LogTime = DateTime.Now,
+                TextFileOutput = TextFileOutput,
+                TextFileOutputPath = TextFileOutput ? TextFileOutputPath : ""
             };
             int next = 0;
             var itemsByStratum = new List<IList<double[]>>();
@@ -61,9 +63,9 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             }
             appraisal.Calculate(strata.DataRows.Select((s, h) => (h + 1).ToString()).ToList(), strata.DataRows.Select(s => (long)s.UniverseSize).ToList(), itemsByStratum);
 
-            if (TextFileOutput)
+            if (appraisal.TextFileOutput)
             {
-                File.WriteAllText(TextFileOutputPath, new Stratified_TXT(appraisal).TransformText());
+                File.WriteAllText(appraisal.TextFileOutputPath, new Stratified_TXT(appraisal).TransformText());
             }
             var parameters = new NavigationParameters();
             parameters.Add("ReportData", appraisal);

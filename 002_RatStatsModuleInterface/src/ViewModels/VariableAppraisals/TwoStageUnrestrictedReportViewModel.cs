@@ -111,15 +111,15 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 var rows = new List<object>();
                 if (shown[0])
                 {
-                    rows.Add(Row("EXAMINED", unit ? selected.ExaminedGroup : Report.OverallExaminedGroup));
+                    rows.Add(Row("EXAMINED", unit ? selected.ExaminedGroup : Report.OverallExaminedGroup, unit));
                 }
                 if (shown[1])
                 {
-                    rows.Add(Row("AUDITED", unit ? selected.AuditedGroup : Report.OverallAuditedGroup));
+                    rows.Add(Row("AUDITED", unit ? selected.AuditedGroup : Report.OverallAuditedGroup, unit));
                 }
                 if (shown[2])
                 {
-                    rows.Add(Row("DIFFERENCE", unit ? selected.DifferenceGroup : Report.OverallDifferenceGroup));
+                    rows.Add(Row("DIFFERENCE", unit ? selected.DifferenceGroup : Report.OverallDifferenceGroup, unit));
                 }
                 return rows;
             }
@@ -132,12 +132,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             return new[] { pair || format == DataFileFormatType.Examined, pair || format == DataFileFormatType.Audited, pair || format == DataFileFormatType.Difference };
         }
 
-        static object Row(string name, GroupData group)
+        /// <summary>A group's row; the overall row shows, as the text report, the universe total and its standard error.</summary>
+        object Row(string name, GroupData group, bool unit)
         {
             return new
             {
-                Group = name, Mean = group.Group_Mean, StandardDeviation = group.Group_StandardDeviation, PointEstimate = group.Group_PointEstimate,
-                StandardError = group.Group_StandardError,
+                Group = name, Mean = group.Group_Mean, StandardDeviation = group.Group_StandardDeviation, PointEstimate = unit ? group.Group_PointEstimate : group.Group_TEMEST,
+                StandardError = unit ? group.Group_StandardError : Report.SecondaryUnitsInUniverse * group.Group_StandardError,
                 Lower80 = group.EightyPercent_Confidence.LowerLimit, Upper80 = group.EightyPercent_Confidence.UpperLimit,
                 Lower90 = group.NinetyPercent_Confidence.LowerLimit, Upper90 = group.NinetyPercent_Confidence.UpperLimit,
                 Lower95 = group.NinetyFivePercent_Confidence.LowerLimit, Upper95 = group.NinetyFivePercent_Confidence.UpperLimit,
