@@ -44,25 +44,28 @@ namespace RatStats.Tests
         }
 
         [Fact]
-        public void AttributeSampleSizeIsTheSizeWhoseExactIntervalFirstMeetsTheRange()
+        public void AttributeSampleSizeIsTheSmallestSizeWhoseExactIntervalMeetsTheRange()
         {
+            // The width rises and falls with round(n × 2.5 %): 402 meets 3 %, 405 does not and 406
+            // does again. The size is 402, and no size below it meets the range.
             var regions = new RecordingRegionManager();
             var viewModel = new AttributeSampleSizeViewModel(regions)
             {
-                UniverseSize = 1000, AnticipatedRateOfOccurrence = 5, DesiredPrecisionRange = 8.05m,
-                IncludeConfidenceLevel_90 = true, TextFileOutput = true, TextFileOutputPath = TempFile(".txt"),
+                UniverseSize = 2500, AnticipatedRateOfOccurrence = 2.5m, DesiredPrecisionRange = 3,
+                IncludeConfidenceLevel_95 = true, TextFileOutput = true, TextFileOutputPath = TempFile(".txt"),
             };
             Assert.True(viewModel.ReadyToProceed());
             viewModel.Process();
             var report = Report<AttributeSampleSize>(regions, "SampleSizeDetermination.AttributeSampleSizeReportView");
 
-            int n = (int)report.SampleSize_CL90;
-            Assert.True(Width(1000, n, 5, 0.05) <= 8.05);
-            Assert.True(Width(1000, n - 1, 5, 0.05) > 8.05);
-            Assert.Equal(97, n);
-            Assert.Equal("97", report.SampleSize_CL90_TEXT);
+            int n = (int)report.SampleSize_CL95;
+            Assert.Equal(402, n);
+            Assert.True(Width(2500, n, 2.5, 0.025) <= 3);
+            Assert.All(Enumerable.Range(2, n - 2), m => Assert.True(viewModel.Interval(m, 95, 1.95996398454).difference > 3));
+            Assert.True(viewModel.Interval(405, 95, 1.95996398454).difference > 3);
+            Assert.Equal("402", report.SampleSize_CL95_TEXT);
             Assert.Equal("", report.SampleSize_CL80_TEXT);
-            Assert.Contains("             90%            97", File.ReadAllText(viewModel.TextFileOutputPath));
+            Assert.Contains("             95%" + "402".PadLeft(14), File.ReadAllText(viewModel.TextFileOutputPath));
         }
 
         [Theory]

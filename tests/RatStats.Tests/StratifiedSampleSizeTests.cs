@@ -24,6 +24,8 @@ namespace RatStats.Tests
             }
             viewModel.IncludeConfidenceLevel_80 = viewModel.IncludeConfidenceLevel_90 = viewModel.IncludeConfidenceLevel_99 = false;
             viewModel.IncludePrecision_1 = viewModel.IncludePrecision_2 = viewModel.IncludePrecision_5 = viewModel.IncludePrecision_15 = false;
+            viewModel.IncludePrecision_Custom = true;
+            viewModel.Precision_Custom = 7;
             viewModel.TotalSampleSizeKnown = total;
             viewModel.TotalSampleSize = 100;
             Assert.True(viewModel.ReadyToProceed());
@@ -42,6 +44,7 @@ namespace RatStats.Tests
             Assert.Null(report.Strata[0].ConfidenceLimit_EightyPercent.Precision_TenPercent.STRSAMPLESIZETEXT);
             string text = new VariableForStratifiedUnknown_TXT(report).TransformText();
             Assert.Contains("       95%" + "72".PadLeft(14), text);
+            Assert.Contains("10% PREC." + "7% PREC.".PadLeft(14), text);
 
             // A stratum of 20 whose share (31.6) is larger than it is taken whole.
             var capped = Stratified(SampleSizeStratifedTotalSampleType.SampleSizeUnknown, (100, 50, 1000), (500, 2000, 20));
@@ -71,17 +74,17 @@ namespace RatStats.Tests
 {
     public class StratifiedBoundaryTests
     {
-        static StratifiedVariableBoundary Boundary(StratifiedVariableBoundaryOptimizationType type, double? seed, int strata = 3, int rows = 60)
+        static StratifiedVariableBoundary Boundary(StratifiedVariableBoundaryOptimizationType type, double? seed)
         {
             var data = new StratifiedVariableBoundaryDataset();
-            for (int i = 1; i <= rows; i++)
+            for (int i = 1; i <= 60; i++)
             {
                 data.DataRows.Add(new StratifiedVariableBoundaryDataRow { Amount = i * i * 10m });
             }
             // As the screen's Process sets it up.
             var boundary = new StratifiedVariableBoundary
             {
-                DS = data, RandomizerSeed = seed, UserRequestedStrataCount = strata, UserRequestedSampleSize = 30,
+                DS = data, RandomizerSeed = seed, UserRequestedStrataCount = 3, UserRequestedSampleSize = 30,
                 UserRequestedErrorRate = 0.05m, UserRequestedOptimizationType = type,
             };
             if (type == StratifiedVariableBoundaryOptimizationType.EQUAL_ALLOCATION)
@@ -115,13 +118,6 @@ namespace RatStats.Tests
             // From the same random start, the two aims accept different steps; a search that
             // accepted none would end where it began for both.
             Assert.NotEqual(first.Strata.Select(s => s.MaximumBounds), attributeAndVariable.Strata.Select(s => s.MaximumBounds));
-        }
-
-        [Fact]
-        public void BoundaryNeedsARowForEachStratum()
-        {
-            var error = Assert.Throws<Exception>(() => Boundary(StratifiedVariableBoundaryOptimizationType.EQUAL_ALLOCATION, null, strata: 10, rows: 5));
-            Assert.Contains("no more than the 5 rows", error.Message);
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace RatStats.Module.Infastructure.Reports.SampleSizeDetermination
             add(RD.IncludePrecision_5, "5%", l => l.Precision_FivePercent);
             add(RD.IncludePrecision_10, "10%", l => l.Precision_TenPercent);
             add(RD.IncludePrecision_15, "15%", l => l.Precision_FifteenPercent);
-            add(RD.IncludePrecision_Custom, RD.Precision_Custom_Text + "%", l => l.Precision_CustomPercent);
+            add(RD.IncludePrecision_Custom, RD.Precision_Custom_Text, l => l.Precision_CustomPercent);
             return precisions;
         }
     }

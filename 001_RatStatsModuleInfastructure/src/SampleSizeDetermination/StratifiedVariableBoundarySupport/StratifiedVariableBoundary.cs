@@ -166,7 +166,6 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 		}
 		public int StratifyForVariableEstimate()
 		{
-			CheckStrataCount();
 			DS.DataRows.Sort();
 			//STRATIFY_FOR_VARIABLE_ESTIMATE
 			Simulation_UniMean = DS.DataRows.Average(d => d.Amount) * UserRequestedErrorRate;
@@ -655,7 +654,6 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 		}
 		public int StratifyForAttributeEstimate()
 		{
-			CheckStrataCount();
 			DS.DataRows.Sort();
 
 			StrataWidth = (decimal)(DS.DataRows.Count) / UserRequestedStrataCount;
@@ -696,15 +694,6 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 
 			return 1;
 		}		
-
-		/// <summary>Each stratum needs at least one data row.</summary>
-		private void CheckStrataCount()
-		{
-			if (UserRequestedStrataCount < 1 || UserRequestedStrataCount > DS.DataRows.Count)
-			{
-				throw new Exception("The number of strata must be at least one and no more than the " + DS.DataRows.Count + " rows of the data file.");
-			}
-		}
 
 		public void Calculate()
 		{

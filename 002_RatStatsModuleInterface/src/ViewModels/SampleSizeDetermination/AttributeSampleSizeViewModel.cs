@@ -166,9 +166,12 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         }
 
         /// <summary>
-        /// Bisection between a size whose interval is too wide (a sample of one is taken as one)
-        /// and one that is narrow enough (the whole universe): it ends at the smallest size that
-        /// meets the range while the size below it does not.
+        /// The smallest size that meets the range. A bisection between a size whose interval is
+        /// too wide (a sample of one is taken as one) and one that is narrow enough (the whole
+        /// universe) ends at a size that meets it while the size below does not. The width is not
+        /// monotone in the size: it falls while the number found, round(n × rate), stays and jumps
+        /// where that number steps, so a smaller size can meet the range too. The sizes below are
+        /// looked at down to the first whole run of sizes with one number found where none meets.
         /// </summary>
         public FindConfidenceIntervalResult FindSampleSize(double level, double z)
         {
@@ -185,13 +188,48 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     tooWide = size;
                 }
             }
-            return Interval(narrowEnough, level, z);
+            // Below it, the width follows a trend that rises as the size falls, but one item of
+            // the rarer kind less found (of interest, or not, whichever the rate makes fewer) can
+            // narrow it by a jump, and each limit moves in steps of one item. Sizes are looked at
+            // downwards until the width is above the range by more than these.
+            bool fewFound = AnticipatedRateOfOccurrence < 50;
+            long smallest = narrowEnough;
+            for (long size = narrowEnough - 1; size >= 2; size--)
+            {
+                double found = Found(size);
+                decimal width = Interval(size, found, level, z).difference;
+                if (width <= DesiredPrecisionRange)
+                {
+                    smallest = size;
+                    continue;
+                }
+                decimal allowance = 200m / UniverseSize;
+                if (fewFound ? found > 0 : found < size)
+                {
+                    allowance += Math.Abs(width - Interval(size, fewFound ? found - 1 : found + 1, level, z).difference);
+                }
+                if (width > DesiredPrecisionRange + allowance)
+                {
+                    break;
+                }
+            }
+            return Interval(smallest, level, z);
+        }
+
+        /// <summary>The number of items of interest a sample of this size is expected to find: round(n × rate).</summary>
+        double Found(long size)
+        {
+            return Math.Round(size * (double)AnticipatedRateOfOccurrence / 100, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>The exact interval, in items, and its full width in percent of the universe, at round(n × rate) items found.</summary>
         public FindConfidenceIntervalResult Interval(long size, double level, double z)
         {
-            double items = Math.Round(size * (double)AnticipatedRateOfOccurrence / 100, MidpointRounding.AwayFromZero);
+            return Interval(size, Found(size), level, z);
+        }
+
+        FindConfidenceIntervalResult Interval(long size, double items, double level, double z)
+        {
             var search = new ConfidenceIntervaPrecision(z, (1 - level / 100) / 2);
             decimal width = search.CalculatePrecision(UniverseSize, size, items);
             return new FindConfidenceIntervalResult { AttrSampleSize = size, Upper = (decimal)search.UpperLimit, Lower = (decimal)search.LowerLimit, difference = width };
