@@ -8,7 +8,8 @@ namespace RatStats.Module.Interface.ViewModels
 {
     /// <summary>
     /// What the newer input screens share: coming back from their report keeps the fields and any
-    /// other arrival clears them, Home, and the errors of the last check.
+    /// other arrival clears them, Home, the text report's choice and path, the errors of the last
+    /// check, and opening the report screen.
     /// </summary>
     public abstract class InputViewModel : BindableBase, INavigationAware
     {
@@ -47,6 +48,20 @@ namespace RatStats.Module.Interface.ViewModels
             ResetFields();
             MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView");
         }
+
+        /// <summary>Opens the report screen on the job's report data.</summary>
+        protected void ShowReport(object reportData)
+        {
+            NavigationParameters parameters = new NavigationParameters();
+            parameters.Add("ReportData", reportData);
+            MyRegionManager.RequestNavigate("PrimaryPageRegion", ReportViewName, parameters);
+        }
+
+        bool _TextFileOutput;
+        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
+
+        string _TextFileOutputPath = "";
+        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
         public List<ReadyToProceedError> Errors { get { return _Errors; } set { SetProperty(ref _Errors, value); } }
 

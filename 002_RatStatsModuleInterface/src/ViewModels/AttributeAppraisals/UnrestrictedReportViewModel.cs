@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Windows.Input;
-using Prism.Commands;
-using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure.Enums;
 using static RatStats.Module.Infastructure.UnrestrictedAttributeAppraisal;
@@ -10,51 +6,20 @@ using static RatStats.Module.Infastructure.UnrestrictedAttributeAppraisal;
 namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
 {
     /// <summary>The report of an unrestricted attribute appraisal, from the ReportData navigation parameter.</summary>
-    public class UnrestrictedReportViewModel : BindableBase, INavigationAware
+    public class UnrestrictedReportViewModel : ReportViewModel
     {
-        private readonly IRegionManager MyRegionManager;
-
         public UnrestrictedReportViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-            GoHomeCommand = new DelegateCommand<object>(arg => MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView"));
-            GoBackCommand = new DelegateCommand<object>(OnGoBackCommand);
-            ViewTextCommand = new DelegateCommand<object>(OnViewTextCommand);
-        }
-
-        public ICommand GoHomeCommand { get; private set; }
-        public ICommand GoBackCommand { get; private set; }
-        public ICommand ViewTextCommand { get; private set; }
-
-        private void OnGoBackCommand(object arg)
-        {
-            NavigationParameters Parameters = new NavigationParameters();
-            Parameters.Add("SourceViewName", "AttributeAppraisals.UnrestrictedReportView");
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "AttributeAppraisals.UnrestrictedView" + Parameters);
-        }
-
-        private void OnViewTextCommand(object arg)
-        {
-            if (File.Exists(Report.TextFileOutputPath))
-            {
-                System.Diagnostics.Process.Start(Report.TextFileOutputPath);
-            }
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "AttributeAppraisals.UnrestrictedView", "AttributeAppraisals.UnrestrictedReportView")
         {
         }
 
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
+        public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             if (navigationContext.Parameters != null && navigationContext.Parameters["ReportData"] != null)
             {
                 Report = (ReportData)navigationContext.Parameters["ReportData"];
+                TextFileOutput = Report.TextFileOutput;
+                TextFileOutputPath = Report.TextFileOutputPath;
                 var limits = new List<object> { Row("80%", Report.EightyPercent_ConfidenceInterval), Row("90%", Report.NinetyPercent_ConfidenceInterval), Row("95%", Report.NinetyFivePercent_ConfidenceInterval) };
                 if (Report.UserSelectedConfidenceLevelType == ConfidenceLevelType.Custom)
                 {
@@ -92,7 +57,6 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
         public double StandardErrorQuantity { get { return Report.SE_ProjectedQuantity; } }
         public double StandardErrorPercent { get { return Report.SE_Percent; } }
         public ConfidenceIntervalType IntervalType { get { return Report.UserSelectedConfidenceIntervalType; } }
-        public bool TextFileOutput { get { return Report.TextFileOutput; } }
 
         List<object> _Limits = new List<object>();
         /// <summary>One row per level: its name and its lower and upper limits, in items and in percent.</summary>

@@ -62,12 +62,6 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
         ConfidenceIntervalType _SelectedConfidenceIntervalType = ConfidenceIntervalType.TwoSided;
         public ConfidenceIntervalType SelectedConfidenceIntervalType { get { return _SelectedConfidenceIntervalType; } set { SetProperty(ref _SelectedConfidenceIntervalType, value); } }
 
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath = "";
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
-
         /// <summary>Each error's BindingName is the name of the control it marks.</summary>
         public bool ReadyToProceed()
         {
@@ -134,9 +128,7 @@ namespace RatStats.Module.Interface.ViewModels.AttributeAppraisals
                 File.WriteAllText(TextFileOutputPath, new Unrestricted_TXT(myReportData).TransformText());
             }
 
-            var myNavParam = new NavigationParameters();
-            myNavParam.Add("ReportData", myReportData);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "AttributeAppraisals.UnrestrictedReportView", myNavParam);
+            ShowReport(myReportData);
         }
 
         /// <summary>

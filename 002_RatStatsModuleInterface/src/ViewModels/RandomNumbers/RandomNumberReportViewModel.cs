@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Input;
 using Prism.Commands;
-using Prism.Mvvm;
 using Prism.Regions;
 
 namespace RatStats.Module.Interface.ViewModels.RandomNumbers
@@ -14,45 +13,17 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
     /// the spares, Home, Back to the input screen, and opening the text, CSV and Excel outputs that
     /// exist on disk.
     /// </summary>
-    public abstract class RandomNumberReportViewModel : BindableBase, INavigationAware
+    public abstract class RandomNumberReportViewModel : ReportViewModel
     {
-        readonly IRegionManager MyRegionManager;
-        readonly string InputViewName;
-        readonly string ReportViewName;
-
         protected RandomNumberReportViewModel(IRegionManager regionManager, string inputViewName, string reportViewName)
+            : base(regionManager, inputViewName, reportViewName)
         {
-            MyRegionManager = regionManager;
-            InputViewName = inputViewName;
-            ReportViewName = reportViewName;
-            GoHomeCommand = new DelegateCommand<object>(arg => MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView"));
-            GoBackCommand = new DelegateCommand<object>(OnGoBackCommand);
-            ViewTextCommand = new DelegateCommand<object>(arg => Open(TextFileOutputPath));
             ViewCSVCommand = new DelegateCommand<object>(arg => Open(CSVFileOutputPath));
             ViewExcelCommand = new DelegateCommand<object>(OnViewExcelCommand);
         }
 
-        public ICommand GoHomeCommand { get; private set; }
-        public ICommand GoBackCommand { get; private set; }
-        public ICommand ViewTextCommand { get; private set; }
         public ICommand ViewCSVCommand { get; private set; }
         public ICommand ViewExcelCommand { get; private set; }
-
-        void OnGoBackCommand(object arg)
-        {
-            // SourceViewName tells the input screen to keep its fields.
-            NavigationParameters nps = new NavigationParameters();
-            nps.Add("SourceViewName", ReportViewName);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", InputViewName + nps);
-        }
-
-        static void Open(string path)
-        {
-            if (File.Exists(path))
-            {
-                Process.Start(path);
-            }
-        }
 
         void OnViewExcelCommand(object arg)
         {
@@ -61,17 +32,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 Process.Start(new ProcessStartInfo { FileName = "EXCEL.EXE", Arguments = $"/r \"{ExcelFileOutputPath}\"" });
             }
         }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
-        {
-        }
-
-        public abstract void OnNavigatedTo(NavigationContext navigationContext);
 
         /// <summary>Shows one run: its details, its numbers and where its outputs were written.</summary>
         protected void Show(string auditTitle, double seedNumber, double frameSize, int total, DateTime logTime, DataTable numbers, DataTable spares,
@@ -116,12 +76,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
 
         DataTable _Spares;
         public DataTable Spares { get { return _Spares; } set { SetProperty(ref _Spares, value); } }
-
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath;
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
 
         bool _CSVFileOutput;
         public bool CSVFileOutput { get { return _CSVFileOutput; } set { SetProperty(ref _CSVFileOutput, value); } }

@@ -81,12 +81,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
         double _FrameHigh;
         public double FrameHigh { get { return _FrameHigh; } set { SetProperty(ref _FrameHigh, value); } }
 
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath = "";
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
-
         bool _CSVFileOutput;
         public bool CSVFileOutput { get { return _CSVFileOutput; } set { SetProperty(ref _CSVFileOutput, value); } }
 
@@ -205,9 +199,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 }
             }
 
-            NavigationParameters RVParams = new NavigationParameters();
-            RVParams.Add("ReportData", RD);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "RandomNumbers.SingleStageReportView", RVParams);
+            ShowReport(RD);
         }
 
         /// <summary>

@@ -68,12 +68,6 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         int _ConfidenceLevel_Custom;
         public int ConfidenceLevel_Custom { get { return _ConfidenceLevel_Custom; } set { SetProperty(ref _ConfidenceLevel_Custom, value); } }
 
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath = "";
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
-
         /// <summary>The BindingNames are those the view outlines.</summary>
         public bool ReadyToProceed()
         {
@@ -143,9 +137,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 File.WriteAllText(RD.TextFileOutputPath, new AttributeSampleSize_TXT(RD).TransformText());
             }
 
-            NavigationParameters parameters = new NavigationParameters();
-            parameters.Add("ReportData", RD);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "SampleSizeDetermination.AttributeSampleSizeReportView", parameters);
+            ShowReport(RD);
         }
 
         /// <summary>

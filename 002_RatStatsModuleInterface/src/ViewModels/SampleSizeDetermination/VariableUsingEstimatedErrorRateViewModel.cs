@@ -74,12 +74,6 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         double _Precision_Custom;
         public double Precision_Custom { get { return _Precision_Custom; } set { SetProperty(ref _Precision_Custom, value); } }
 
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath = "";
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
-
         /// <summary>The BindingNames are those the view outlines; a custom value out of range marks its group.</summary>
         public bool ReadyToProceed()
         {
@@ -188,9 +182,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 File.WriteAllText(DS.TextFileOutputPath, new VariableUsingEstimatedErrorRate_TXT(DS).TransformText());
             }
 
-            NavigationParameters parameters = new NavigationParameters();
-            parameters.Add("ReportData", DS);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "SampleSizeDetermination.VariableUsingEstimatedErrorRateReportView", parameters);
+            ShowReport(DS);
         }
 
         static void SetField(object data, string name, object value)

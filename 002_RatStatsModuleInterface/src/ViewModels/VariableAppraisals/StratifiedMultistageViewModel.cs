@@ -71,12 +71,6 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         double _CustomConfidenceLevel = 80;
         public double CustomConfidenceLevel { get { return _CustomConfidenceLevel; } set { SetProperty(ref _CustomConfidenceLevel, value); } }
 
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath = "";
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
-
         public bool ReadyToProceed()
         {
             _Errors = new List<ReadyToProceedError>();
@@ -129,9 +123,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 File.WriteAllText(DS.TextFileOutputPath, new StratifiedMultistage_TXT(DS).TransformText());
             }
 
-            var parameters = new NavigationParameters();
-            parameters.Add("ReportData", DS);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "VariableAppraisals.StratifiedMultistageReportView", parameters);
+            ShowReport(DS);
         }
 
         /// <summary>The estimate ± z·SE; the precision percent is a fraction of a positive estimate, else empty.</summary>

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Windows.Input;
-using Prism.Commands;
-using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure.Enums;
 using RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSupport;
@@ -14,51 +10,20 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
     /// The report of a two-stage unrestricted appraisal, from the ReportData navigation parameter:
     /// the overall results or one primary unit's, for each group the data file holds.
     /// </summary>
-    public class TwoStageUnrestrictedReportViewModel : BindableBase, INavigationAware
+    public class TwoStageUnrestrictedReportViewModel : ReportViewModel
     {
-        readonly IRegionManager MyRegionManager;
-
         public TwoStageUnrestrictedReportViewModel(IRegionManager regionManager)
-        {
-            MyRegionManager = regionManager;
-            GoHomeCommand = new DelegateCommand<object>(arg => MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView"));
-            GoBackCommand = new DelegateCommand<object>(OnGoBackCommand);
-            ViewTextCommand = new DelegateCommand<object>(OnViewTextCommand);
-        }
-
-        public ICommand GoHomeCommand { get; private set; }
-        public ICommand GoBackCommand { get; private set; }
-        public ICommand ViewTextCommand { get; private set; }
-
-        void OnGoBackCommand(object arg)
-        {
-            NavigationParameters nps = new NavigationParameters();
-            nps.Add("SourceViewName", "VariableAppraisals.TwoStageUnrestrictedReportView");
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", "VariableAppraisals.TwoStageUnrestrictedView" + nps);
-        }
-
-        void OnViewTextCommand(object arg)
-        {
-            if (File.Exists(Report.TextFileOutputPath))
-            {
-                System.Diagnostics.Process.Start(Report.TextFileOutputPath);
-            }
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, "VariableAppraisals.TwoStageUnrestrictedView", "VariableAppraisals.TwoStageUnrestrictedReportView")
         {
         }
 
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
+        public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             if (navigationContext.Parameters != null && navigationContext.Parameters["ReportData"] != null)
             {
                 Report = (TwoStageUnrestricted)navigationContext.Parameters["ReportData"];
+                TextFileOutput = Report.TextFileOutput;
+                TextFileOutputPath = Report.TextFileOutputPath;
                 PrimaryUnitIDs = Report.MyPrimaryUnits.Select(u => "Primary unit " + u.ID).ToList();
                 _SelectedPrimaryUnitIndex = 0;
                 SelectionType = PrimaryUnitSelectionType.Overall;
@@ -68,7 +33,6 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 
         public TwoStageUnrestricted Report { get; private set; } = new TwoStageUnrestricted();
 
-        public bool TextFileOutput { get { return Report.TextFileOutput; } }
         public string LogDate { get { return "Date: " + Report.LogTime.ToShortDateString(); } }
         public string LogTime { get { return "Time: " + Report.LogTime.ToShortTimeString(); } }
 

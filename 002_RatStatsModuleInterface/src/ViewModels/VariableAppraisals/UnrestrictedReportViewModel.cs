@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Windows.Input;
-using Prism.Commands;
-using Prism.Mvvm;
 using Prism.Regions;
 using RatStats.Module.Infastructure;
 using RatStats.Module.Infastructure.Enums;
@@ -11,56 +7,19 @@ using RatStats.Module.Infastructure.Reports.VariableAppraisals;
 namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 {
     /// <summary>The report of an unrestricted variable appraisal, from the ReportData navigation parameter.</summary>
-    public class UnrestrictedReportViewModel : BindableBase, INavigationAware
+    public class UnrestrictedReportViewModel : ReportViewModel
     {
-        protected readonly IRegionManager MyRegionManager;
-        readonly string InputViewName;
-        readonly string ReportViewName;
-
         public UnrestrictedReportViewModel(IRegionManager regionManager)
             : this(regionManager, "VariableAppraisals.UnrestrictedView", "VariableAppraisals.UnrestrictedReportView")
         {
         }
 
         protected UnrestrictedReportViewModel(IRegionManager regionManager, string inputViewName, string reportViewName)
-        {
-            MyRegionManager = regionManager;
-            InputViewName = inputViewName;
-            ReportViewName = reportViewName;
-            GoHomeCommand = new DelegateCommand<object>(arg => MyRegionManager.RequestNavigate("PrimaryPageRegion", "HomePageView"));
-            GoBackCommand = new DelegateCommand<object>(OnGoBackCommand);
-            ViewTextCommand = new DelegateCommand<object>(OnViewTextCommand);
-        }
-
-        public ICommand GoHomeCommand { get; private set; }
-        public ICommand GoBackCommand { get; private set; }
-        public ICommand ViewTextCommand { get; private set; }
-
-        void OnGoBackCommand(object arg)
-        {
-            NavigationParameters nps = new NavigationParameters();
-            nps.Add("SourceViewName", ReportViewName);
-            MyRegionManager.RequestNavigate("PrimaryPageRegion", InputViewName + nps);
-        }
-
-        void OnViewTextCommand(object arg)
-        {
-            if (File.Exists(TextFileOutputPath))
-            {
-                System.Diagnostics.Process.Start(TextFileOutputPath);
-            }
-        }
-
-        public virtual bool IsNavigationTarget(NavigationContext navigationContext)
-        {
-            return true;
-        }
-
-        public virtual void OnNavigatedFrom(NavigationContext navigationContext)
+            : base(regionManager, inputViewName, reportViewName)
         {
         }
 
-        public virtual void OnNavigatedTo(NavigationContext navigationContext)
+        public override void OnNavigatedTo(NavigationContext navigationContext)
         {
             if (navigationContext.Parameters != null && navigationContext.Parameters["ReportData"] != null)
             {
@@ -110,11 +69,5 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 
         List<object> _Groups = new List<object>();
         public List<object> Groups { get { return _Groups; } set { SetProperty(ref _Groups, value); } }
-
-        bool _TextFileOutput;
-        public bool TextFileOutput { get { return _TextFileOutput; } set { SetProperty(ref _TextFileOutput, value); } }
-
-        string _TextFileOutputPath;
-        public string TextFileOutputPath { get { return _TextFileOutputPath; } set { SetProperty(ref _TextFileOutputPath, value); } }
     }
 }
