@@ -162,8 +162,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         /// too wide (a sample of one is taken as one) and one that is narrow enough (the whole
         /// universe) ends at a size that meets it while the size below does not. The width is not
         /// monotone in the size: it falls while the number found, round(n × rate), stays and jumps
-        /// where that number steps, so a smaller size can meet the range too. The sizes below are
-        /// looked at down to the first whole run of sizes with one number found where none meets.
+        /// where that number steps, so a smaller size can meet the range too, and the sizes below
+        /// are looked at as well.
         /// </summary>
         public FindConfidenceIntervalResult FindSampleSize(double level, double z)
         {
