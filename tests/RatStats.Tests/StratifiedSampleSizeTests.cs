@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Prism.Regions;
 using RatStats.Module.Infastructure.Enums;
 using RatStats.Module.Infastructure.Reports.SampleSizeDetermination;
 using RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariableBoundarySupport;
@@ -65,7 +66,14 @@ namespace RatStats.Tests
             // The precision reached at 95 %: z · sqrt(Σ W² S² / n (1 - n / N)) / mean.
             double se = Math.Sqrt(Math.Pow(1000 / 1200.0, 2) * 2500 / n[0] * (1 - n[0] / 1000.0) + Math.Pow(200 / 1200.0, 2) * 40000 / n[1] * (1 - n[1] / 200.0));
             Assert.Equal(1.95996398454 * se / (200000 / 1200.0), (double)report.OverallConfidenceLimit_NinetyFivePercent.Precision_Percent, 4);
-            Assert.Contains("REQUESTED SAMPLE SIZE: 100   ALLOCATED: 101", new VariableForStratifiedKnown_TXT(report).TransformText());
+            string text = new VariableForStratifiedKnown_TXT(report).TransformText();
+            Assert.Contains("REQUESTED SAMPLE SIZE: 100   ALLOCATED: 101", text);
+            // The report screen shows the same precision as the text, and the custom column's heading.
+            var reportViewModel = new VariableForStratifiedReportViewModel(new RecordingRegionManager());
+            reportViewModel.OnNavigatedTo(new NavigationContext(new NavigationParameters { { "ReportData", report } }));
+            string view = "SampleSizeDetermination/VariableForStratifiedReportView";
+            Assert.Contains("       95%" + Screen.Shown(reportViewModel, view, "TOTAL_CL95_SAMPLE_PRECISION").PadLeft(21), text);
+            Assert.Equal("7%", Screen.Shown(reportViewModel, view, "SPCUSTOM_HEADER"));
         }
     }
 }
