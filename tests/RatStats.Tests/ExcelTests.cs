@@ -21,10 +21,11 @@ namespace RatStats.Tests
         {
             // One stratum of 11 equal amounts, sample size 10, at a 90 % error rate: one row is
             // error-free. A sample of 10 misses it with chance 1/11 and then covers the population;
-            // otherwise it does not. The gap PopEst - U95 is t * sqrt(1.1 * SV): sqrt(11/729) when
-            // the clean row is missed, sqrt(1.1/9) when it is sampled (with the variance taken
-            // around sum/(n-1)), so its mean is t * 0.328988 million, t = TInv(0.1, 9) = 1.8331.
-            // With the sample size doubled or more the frame is a census and the gap is 0.
+            // otherwise it does not. The gap PopEst - U95 is t * sqrt(1.1 * SV): 0 when the clean
+            // row is missed, sqrt(1.1 * 0.1) when it is sampled (nine millions and a zero vary by
+            // 0.1 around their mean), so its mean is t * 10/11 * sqrt(0.11) = t * 0.301511
+            // million, t = TInv(0.1, 9) = 1.8331. With the sample size doubled or more the frame
+            // is a census and the gap is 0.
             var fd = new FrameDistribution { MinErrorRate = 90, MaxErrorRate = 90, ExcelReportPath = TempFile(".xlsx") };
             fd.Dataset = new FrameDistributionDataset();
             for (int i = 1; i <= 11; i++)
@@ -45,7 +46,7 @@ namespace RatStats.Tests
             Assert.Equal("12345", rates.GetRow(1).GetCell(2).StringCellValue);
             Assert.Equal("Sample Size of 2", coverage.GetRow(0).GetCell(1).StringCellValue);
             Assert.Equal(new[] { 2.0, 8, 10, 11, 11, 11 }, Enumerable.Range(1, 6).Select(r => means.GetRow(r).GetCell(0).NumericCellValue));
-            Assert.Equal(1.8331 * 0.328988, means.GetRow(3).GetCell(3).NumericCellValue, 2);
+            Assert.Equal(1.8331 * 0.301511, means.GetRow(3).GetCell(3).NumericCellValue, 2);
             Assert.Equal(0.0, means.GetRow(6).GetCell(3).NumericCellValue);
         }
 

@@ -223,8 +223,8 @@ using Excel = Microsoft.Office.Interop.Excel;
                         for (var j = RecordSampler.Length - 1; j >= 1; j--)
                         {
                             // Fisher-Yates shuffle driven by Rnd, which returns values in [0,1),
-                            // so the index stays between 0 and j-1.
-                            var RandomLocation = (int) (VBMath.Rnd() * j);
+                            // so the index stays between 0 and j.
+                            var RandomLocation = (int) (VBMath.Rnd() * (j + 1));
                             var TempSwap = RecordSampler[RandomLocation];
                             RecordSampler[RandomLocation] = RecordSampler[j];
                             RecordSampler[j] = TempSwap;
@@ -247,7 +247,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                             //Rerandom the stratum
                             for (var j = StratumDatarows.Length - 1; j >= 1; j--)
                             {
-                                var RandomLocation = (int) (VBMath.Rnd() * j);
+                                var RandomLocation = (int) (VBMath.Rnd() * (j + 1));
                                 var TempSwap = StratumDatarows[RandomLocation];
                                 StratumDatarows[RandomLocation] = StratumDatarows[j];
                                 StratumDatarows[j] = TempSwap;
@@ -271,11 +271,11 @@ using Excel = Microsoft.Office.Interop.Excel;
 
                             //Calculate Stratum Sample Variance and Expand to the total
                             var sumList = new List<decimal>();
-                            // A stratum sample of 0 rows divides by zero and throws, as does a
-                            // sample of 1 row on the next line.
+                            // A stratum sample of 0 rows divides by zero and throws; a sample of
+                            // 1 row adds no variance.
                             var Mean = StrataSDs.Sum(d => d.ErrorAmount)/StrataSDs.Length;
 
-                            var Expected = StrataSDs.Sum(d => d.ErrorAmount)/(StrataSDs.Length - 1);
+                            var Expected = Mean;
 
                             foreach (var d in StrataSDs.Select(d => d.ErrorAmount).ToList())
                             {
@@ -283,7 +283,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                                 sumList.Add(Tdiff*Tdiff);
                             }
 
-                            var SampleVariance = sumList.Sum()/(StrataSDs.Length - 1);
+                            var SampleVariance = StrataSDs.Length > 1 ? sumList.Sum()/(StrataSDs.Length - 1) : 0;
                             if (StrataSDs.Length > 1 && Strata[i].FiniteHelp.HasValue)
                             {
                                 VarianceSum += (decimal) Strata[i].FiniteHelp*SampleVariance;
@@ -387,7 +387,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                             }
                             for (var j = RecordSampler.Length - 1; j >= 1; j--)
                             {
-                                var RandomLocation = (int) (VBMath.Rnd() * j);
+                                var RandomLocation = (int) (VBMath.Rnd() * (j + 1));
                                 var TempSwap = RecordSampler[RandomLocation];
                                 RecordSampler[RandomLocation] = RecordSampler[j];
                                 RecordSampler[j] = TempSwap;
@@ -412,7 +412,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                                 //Rerandom the stratum
                                 for (var j = StratumDatarows.Length - 1; j >= 1; j--)
                                 {
-                                    var RandomLocation = (int)(VBMath.Rnd() * j);
+                                    var RandomLocation = (int)(VBMath.Rnd() * (j + 1));
                                     var TempSwap = StratumDatarows[RandomLocation];
                                     StratumDatarows[RandomLocation] = StratumDatarows[j];
                                     StratumDatarows[j] = TempSwap;
@@ -435,7 +435,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                                 var sumList = new List<decimal>();
                                 var Mean = StrataSDs.Sum(d => d.ErrorAmount) / StrataSDs.Length;
 
-                                var Expected = StrataSDs.Sum(d => d.ErrorAmount) / (StrataSDs.Length - 1);
+                                var Expected = Mean;
 
                                 foreach (var d in StrataSDs.Select(d => d.ErrorAmount).ToList())
                                 {
@@ -443,7 +443,7 @@ using Excel = Microsoft.Office.Interop.Excel;
                                     sumList.Add(Tdiff * Tdiff);
                                 }
 
-                                var SampleVariance = sumList.Sum() / (StrataSDs.Length - 1);
+                                var SampleVariance = StrataSDs.Length > 1 ? sumList.Sum() / (StrataSDs.Length - 1) : 0;
                                 if (StrataSDs.Length > 1 && Strata[i].FiniteHelp.HasValue)
                                 {
                                     VarianceSum += (decimal)Strata[i].FiniteHelp * SampleVariance;
