@@ -117,9 +117,9 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 
 			while (Strata.Sum(s => s.SampleSize) < UserRequestedSampleSize)
 			{
-				// Unlike the Neyman loop, zero remainders are not filtered out, so when every
-				// stratum is full and all remainders are zero this loop never ends.
-				StratifiedVariableBoundaryStratum currentStratum = Strata.OrderByDescending(s => s.Neyman_SampleSizeRemainder).FirstOrDefault();
+				// As in the Neyman loop, zero remainders are filtered out, so the loop ends once
+				// no nonzero remainder is left.
+				StratifiedVariableBoundaryStratum currentStratum = Strata.Where(s => s.Neyman_SampleSizeRemainder != 0).OrderByDescending(s => s.Neyman_SampleSizeRemainder).FirstOrDefault();
 
 				if (currentStratum == null) { break; }
 
@@ -711,9 +711,9 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 		{
 			OverallFrameCount = DS.DataRows.Count;
 			OverallFrameTotal = DS.DataRows.Sum(d => d.Amount);
-			// Relies on DataRows being sorted by amount for First and Last to be the bounds.
-			OverallMinimalBounds = DS.DataRows.First().Amount;
-			OverallMaximumBounds = DS.DataRows.Last().Amount;
+			// Bounds are the smallest and largest amounts, whatever the row order.
+			OverallMinimalBounds = DS.DataRows.Min(d => d.Amount);
+			OverallMaximumBounds = DS.DataRows.Max(d => d.Amount);
 			List<decimal> differenceAmounts = new List<decimal>();
 			decimal mean = DS.DataRows.Average(d => d.Amount);
 
