@@ -124,9 +124,9 @@ namespace RatStats.Module.Infastructure
             }
             else
             {
-                // Odd df above 3: c0 starts at 4/pi and multiplies (2i+2)/(2i+1), e.g. df=7 gives
-                // 4/pi*4/3*6/5.
-                c0 = 4 / PI;
+                // Odd df: c0 is 2/pi for df=1; above 3 it starts at 4/pi and multiplies (2i+2)/(2i+1),
+                // e.g. df=7 gives 4/pi*4/3*6/5.
+                c0 = (DegreesOfFreedom == 1) ? 2 / PI : 4 / PI;
                 nterms = ((DegreesOfFreedom - 1) / 2) - 1;
                 for (int i = 1; (i <= nterms); i += 1)
                 {
