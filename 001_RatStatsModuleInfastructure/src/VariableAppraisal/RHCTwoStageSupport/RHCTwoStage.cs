@@ -145,7 +145,7 @@ namespace RatStats.Module.Infastructure.VariableAppraisal.RHCTwoStageSupport
 
                     ////////////////////////////////////
                     // 1.c Calculate for Difference Amount
-                    if (pu.DifferenceGroup.Group_Sum != 0)
+                    if (pu.DifferenceGroup.Group_NonZero > 0)
                     {
                         decimal diSum = pu.DifferenceGroup.Group_Sqr;
                         devSum = pu.DifferenceGroup.Group_Sum * pu.DifferenceGroup.Group_Sum / pu.SecondarySample; // devsum
