@@ -101,7 +101,7 @@ namespace RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSu
                     else
                         this.AuditedGroup.Group_StandardDeviation = 0;
                 }
-                if (this.DifferenceGroup.Group_Sum != 0)
+                if (this.DifferenceGroup.Group_NonZero > 0)
                 {
                     var _temp3 = Math.Pow(this.DifferenceGroup.Group_Sum, 2) / _sampleSize;
 
