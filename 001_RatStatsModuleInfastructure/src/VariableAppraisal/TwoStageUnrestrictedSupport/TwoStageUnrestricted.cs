@@ -144,9 +144,10 @@ namespace RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSu
             }
 
 
-            // The variance and limits are computed only for a positive total. Otherwise these
-            // fields keep their earlier values, which are zero on a new object. Because every
-            // block tests > 0, a negative difference total gets zero limits.
+            // The variance and limits are computed only for a positive total, or a nonzero one for
+            // the difference group. Otherwise these fields keep their earlier values, which are
+            // zero on a new object. Because the difference block tests != 0, a negative
+            // difference total still gets its limits.
             if (OverallExaminedGroup.Group_PointEstimate > 0)
             {
                 // The cast keeps the finite-population correction from truncating to 0. Example:
@@ -190,7 +191,7 @@ namespace RatStats.Module.Infastructure.VariableAppraisal.TwoStageUnrestrictedSu
 
             }
 
-            if (OverallDifferenceGroup.Group_PointEstimate > 0)
+            if (OverallDifferenceGroup.Group_PointEstimate != 0)
             {
                 double Ex = (NumberOfPrimaryUnitsInUniverse - MyPrimaryUnits.Count) / (double)NumberOfPrimaryUnitsInUniverse;
                 double Ey = OverallDifferenceGroup.Group_BetweenClusterVariance / (MyPrimaryUnits.Count * AverageCluster * AverageCluster);
