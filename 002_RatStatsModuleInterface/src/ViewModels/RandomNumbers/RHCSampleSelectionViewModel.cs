@@ -185,10 +185,10 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                         throw new Exception("Invalid Number in Row " + row + " of the data file. Correct the issue and try processing the data file again.");
                     }
                 }
-                workbook.Close();
             }
             finally
             {
+                workbook.Close();
                 // COM objects are released so that Excel does not keep the workbook open after
                 // reading.
                 if (rng != null) if (Marshal.IsComObject(rng)) Marshal.ReleaseComObject(rng);
@@ -903,10 +903,6 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                     workbook.Application.ActiveWorkbook.SaveAs(SummaryExcelFileOutputPath, XlFileFormat.xlOpenXMLWorkbook);
 
                 }
-            }
-            catch(Exception ex)
-            {
-                return;
             }
             finally
             {
