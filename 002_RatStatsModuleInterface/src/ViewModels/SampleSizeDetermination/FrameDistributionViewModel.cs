@@ -369,25 +369,21 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                     try
                     {
-                        // Any exception from the calculation task is swallowed here, so it never
-                        // reaches the caller. The finally block still enables the report button
-                        // and records the run time.
+                        // Any exception from the calculation task is passed on to the caller. The
+                        // finally block still stops the timer and records the run time.
                         await all;
-                    }
-                    catch
-                    {
                     }
                     finally
                     {
                         aTimer.Enabled = false;
 
-                        ViewReportEnabled = true;
                         TimeSpan RunTime = DateTime.Now.Subtract(StartTime);
                         // The parts are not zero-padded. For example, 65 minutes 7 seconds shows
                         // as "1:5:7".
                         TotalRunTime = RunTime.Hours + ":" + RunTime.Minutes + ":" + RunTime.Seconds;
                     }
 
+                    ViewReportEnabled = true;
                     ViewIsEnabled = true;
                     SpinnerOn = false;
                     TasksProcessed = 0;
@@ -459,7 +455,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     fields = parser.ReadFields();
                     // Empty values are removed in the same way as in processing, so the preview
                     // shows the same column alignment that processing will use.
-                    fields = fields.Where(a => a != "").ToArray();
+                    fields = DataFileSelectedFileType == SupportedFileType.Csv ? fields : fields.Where(a => a != "").ToArray();
 
                     if (FirstRow)
                     {
@@ -488,7 +484,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         FirstRow = false;
                     }
 
-                    if (fields.Length >= 1)
+                    if (fields.Any(a => a != ""))
                     {
                         DataRow row = dt.NewRow();
                         row[0] = i;
@@ -780,17 +776,17 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 {
                     parser.TrimWhiteSpace = true;
                     fields = parser.ReadFields();
-                    // Empty fields are dropped. This lets runs of spaces or tabs act as one
-                    // separator. In a CSV, though, an empty value shifts the later values one
-                    // column to the left.
-                    fields = fields.Where(a => a != "").ToArray();
+                    // Empty fields are dropped from space or tab delimited lines. This lets runs
+                    // of spaces or tabs act as one separator. A CSV keeps its empty values, so
+                    // later values stay in their columns.
+                    fields = DataFileSelectedFileType == SupportedFileType.Csv ? fields : fields.Where(a => a != "").ToArray();
 
 
                     // Only the first line is treated as a header, and only when the user ticked
-                    // the headers option. Lines with no fields are skipped but still counted in i.
+                    // the headers option. Lines with no non-empty fields are skipped but still counted in i.
                     if (!(i == 1 && _DataFileHasHeaders))
                     {
-                        if (fields.Length >= 1)
+                        if (fields.Any(a => a != ""))
                         {
                             FrameDistributionDataRow row = new FrameDistributionDataRow();
                             // The row number counts data rows only, so when a header is present,
@@ -904,12 +900,12 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                     int totalRows = xlRange.Rows.Count;
 
-                    // These are absolute sheet column numbers used as indexes into the used-range
-                    // array. They line up only when the used range starts at cell A1.
-                    int AmountColumnIndex = xlAmountColumn.Column;
-                    int LabelColumnIndex = xlLabelColumn.Column;
-                    int FrameCountColumnIndex = xlFrameCountColumn.Column;
-                    int SampleSizeColumnIndex = xlSampleSizeColumn.Column;
+                    // These are sheet column numbers converted to indexes into the used-range
+                    // array, counted from the used range's first column.
+                    int AmountColumnIndex = xlAmountColumn.Column - xlRange.Column + 1;
+                    int LabelColumnIndex = xlLabelColumn.Column - xlRange.Column + 1;
+                    int FrameCountColumnIndex = xlFrameCountColumn.Column - xlRange.Column + 1;
+                    int SampleSizeColumnIndex = xlSampleSizeColumn.Column - xlRange.Column + 1;
 
                     // Every row of the used range is read, starting at row 1, and no header row is
                     // skipped here. A text header in the amount, frame count or sample size column
