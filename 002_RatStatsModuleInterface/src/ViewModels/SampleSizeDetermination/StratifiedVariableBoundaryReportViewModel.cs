@@ -9,6 +9,7 @@ using System.Data;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Input;
 using Excel = Microsoft.Office.Interop.Excel;
 using RatStats.Module.Infastructure.Enums;
@@ -284,7 +285,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             DataPreviewTable.Columns.Add("MaximumBounds", typeof(decimal));
 
             // This indexes SDS_Records directly, so the index must stay within the list.
-            // ResetFields clears the list but does not reset SelectedBoundaryRecordIndex.
+            // ResetFields clears the list and resets SelectedBoundaryRecordIndex to -1.
             StratifiedVariableBoundary Boundary= SDS_Records[SelectedBoundaryRecordIndex];
             for (int i = 0; i < Boundary.Strata.Count; i++)
             {
@@ -337,9 +338,10 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
         }
         public void ResetFields()
         {
-            // The saved snapshots are cleared, but the combo items and the selected index are not,
-            // so the combo can still list reports whose records are gone.
+            // The saved snapshots, the combo items and the selected index are cleared together.
             SDS_Records.Clear();
+            SelectedBoundaryRecordIndex = -1;
+            SDS_Records_Combo_Items.Clear();
             SelectedTabIndex = 0;
             // Errors is replaced rather than cleared. ErrorsWithText is a computed property, so
             // its change has to be raised by hand.
@@ -676,6 +678,9 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     if (SelectedBoundaryRecordIndex == -1)
                     {
                         XL_Workbook.Close();
+                        if (Marshal.IsComObject(XL_Workbook)) Marshal.ReleaseComObject(XL_Workbook);
+                        XL_Template.Quit();
+                        if (Marshal.IsComObject(XL_Template)) Marshal.ReleaseComObject(XL_Template);
                         XL_Template = null;
                         return;
                     }
@@ -760,10 +765,12 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 }
                 finally
                 {
-                    // The workbook is closed whether or not SaveAs succeeded. Setting XL_Template
-                    // to null only drops this reference; Quit is never called on the Excel
-                    // application here.
+                    // The workbook is closed whether or not SaveAs succeeded, then the Excel
+                    // application is quit and its COM references are released.
                     XL_Workbook.Close();
+                    if (Marshal.IsComObject(XL_Workbook)) Marshal.ReleaseComObject(XL_Workbook);
+                    XL_Template.Quit();
+                    if (Marshal.IsComObject(XL_Template)) Marshal.ReleaseComObject(XL_Template);
                     XL_Template = null;
                 }
             }
