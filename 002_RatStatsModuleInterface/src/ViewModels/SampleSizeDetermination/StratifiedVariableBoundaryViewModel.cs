@@ -478,7 +478,6 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     // faults.
                     await Task.WhenAll(MyTaskList);
                 }
-                catch { }
                 finally
                 {
                     aTimer.Enabled = false;
@@ -648,8 +647,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 }
                 else
                 {
-                    // The array from Value is 1-based in both dimensions, which is why the loops
-                    // below start at 1.
+                    // The array from Value is 1-based in both dimensions and starts at the first
+                    // cell of the used range, so sheet positions are offset to match it below.
                     ValueArray = (object[,])(WorksheetRange.Value[Microsoft.Office.Interop.Excel.XlRangeValueDataType.xlRangeValueDefault]);
                 }
 
@@ -657,15 +656,16 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 MyLabelRange = (DataFileHasLabels == true) ? OriginWorkSheet.Range[LabelCell] : null;
 
                 int LastRow = WorksheetRange.Rows.Count;
-                int AmountColumn = MyAmountRange.Column;
-                int LabelColumn = (DataFileHasLabels == true) ? MyLabelRange.Column : -1;
+                int FirstRow = MyAmountRange.Row - WorksheetRange.Row + 1;
+                int AmountColumn = MyAmountRange.Column - WorksheetRange.Column + 1;
+                int LabelColumn = (DataFileHasLabels == true) ? MyLabelRange.Column - WorksheetRange.Column + 1 : -1;
 
                 if (DataFileHasLabels == false)
                 {
-                    // Every row of the used range is read, including any heading row. A
+                    // Rows are read from the amount cell's row to the end of the used range. A
                     // non-numeric cell raises FormatException, and an empty cell makes ToString
                     // fail, which the general catch reports.
-                    for (RowIndex = 1; RowIndex <= LastRow; RowIndex++)
+                    for (RowIndex = FirstRow; RowIndex <= LastRow; RowIndex++)
                     {
                         StratifiedVariableBoundaryDataRow dr = new StratifiedVariableBoundaryDataRow();
 
@@ -676,7 +676,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 }
                 else
                 {
-                    for (RowIndex = 1; RowIndex <= LastRow; RowIndex++)
+                    for (RowIndex = FirstRow; RowIndex <= LastRow; RowIndex++)
                     {
                         StratifiedVariableBoundaryDataRow dr = new StratifiedVariableBoundaryDataRow();
 
