@@ -901,6 +901,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                 foreach (Stratum s in Strata)
                 {
+                    s.MaxSW = 0.0M;
                     s.STRRATIO = s.EstimatedStandardDeviation * s.EstimatedUniverseSize / div1;
                     s.RatioOrginal = s.STRRATIO;
                     tmean = tmean + s.EstimatedMean * s.EstimatedUniverseSize;
@@ -963,9 +964,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         }
                     }
                     TotalSampleSize = totalUniverseSize;
-                    // Leaves Process at this point, before the report data is filled in, before
-                    // any file is written and before navigation.
-                    return;
+                    // Processing continues below, so the report data, the text file and the
+                    // navigation use these full-universe allocations.
                 }
 
                 // TOTALWATLE collects the shares of capped strata, and tt is the sample left for
@@ -1337,6 +1337,10 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     {
                         throw new Exception(e.Message);
                     }
+                }
+                if (tempStrata.Count == 0)
+                {
+                    throw new Exception("No data rows were found in the data file. Correct the issue and try processing the data file again.");
                 }
                 MyStrataDataErrors = 0;
                 Strata = tempStrata;
