@@ -130,7 +130,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 this.PrevDataFilterIndex = ofd.FilterIndex;
                 DataFileInputPath = ofd.FileName;
                 //set the file type based on the input file's extension
-                switch (Path.GetExtension(DataFileInputPath))
+                switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         DataFileSelectedFileType = SupportedFileType.Text;
@@ -1040,9 +1040,9 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             //check if the WS has any values in rows after beginrow
             Range usedRange = WS.UsedRange;
 
-            // Compares the sheet row of the start cell with the number of rows in the used range.
-            // A start below that count stops before any values are read.
-            if (firstCell.Row > usedRange.Rows.Count)
+            // Compares the sheet row of the start cell with the last sheet row of the used range.
+            // A start below that row stops before any values are read.
+            if (firstCell.Row > usedRange.Row + usedRange.Rows.Count - 1)
             {
                 //close the excel document
                 EW.Close(Missing.Value, Missing.Value, Missing.Value);
@@ -1055,15 +1055,15 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             int n = 0;
 
             List<double> data = new List<double>();
-            for (int row = firstCell.Row; row <= usedRange.Rows.Count; row++)
+            for (int row = firstCell.Row; row <= usedRange.Row + usedRange.Rows.Count - 1; row++)
             {
                 try
                 {
                     //To stop excel from reading further rows if further rows are empty
-                    if (RangeAsArray[row, firstCell.Column] == null) { break; }
+                    if (RangeAsArray[row - usedRange.Row + 1, firstCell.Column - usedRange.Column + 1] == null) { break; }
 
                     //try and convert the text to double
-                    string thisVal = RangeAsArray[row, firstCell.Column].ToString();
+                    string thisVal = RangeAsArray[row - usedRange.Row + 1, firstCell.Column - usedRange.Column + 1].ToString();
                     // Same accounting-zero mapping as the text reader, so "$-" counts as 0.
                     if (thisVal == "$-") { thisVal = "$0"; }
                     data.Add(double.Parse(thisVal, System.Globalization.NumberStyles.Any));
