@@ -1122,7 +1122,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
         public void ProcessDataTextFile()
         {
             DS.MyDataset = new RHCTwoStageDataSet();
-            TextFieldParser parser = new TextFieldParser(_DataFileInputPath);
+            using (TextFieldParser parser = new TextFieldParser(_DataFileInputPath))
+            {
 
             parser.TextFieldType = FieldType.Delimited;
             if (DataFileSelectedFileType == SupportedFileType.CSV)
@@ -1353,6 +1354,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     throw new Exception(e.Message);
                 }
             }
+            }
 
             // The 10,000-row limit is checked only after the whole file has been read. An
             // oversized file is fully parsed before it is rejected.
@@ -1376,15 +1378,15 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             Range rngSecond = SecondDataCellVisible
                 ? wkSheet.Range[_DataSecondCell, System.Type.Missing]
                 : null;
-            Range usedRange = wkSheet.UsedRange;
+            Range usedRange = wkSheet.Range["A1", wkSheet.UsedRange.Cells[wkSheet.UsedRange.Rows.Count, wkSheet.UsedRange.Columns.Count]];
             object[,] data = usedRange.Value;
 
             int counter = 0;
             Boolean error = false;
 
-            // The loop starts at the first chosen cell's row number and runs to
-            // UsedRange.Rows.Count. The data array is indexed from UsedRange's top-left corner, so
-            // the cell addresses match sheet addresses only when the used range begins at A1.
+            // The loop starts at the first chosen cell's row number and runs to the last used
+            // row. The data array is read from A1 to the used range's bottom-right corner, so
+            // the cell addresses match sheet addresses.
             for (int row = rngFirst.Row; row <= usedRange.Rows.Count; row++)
             {
                 try
@@ -1692,7 +1694,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 
         private void ProcessPrimaryUnitTextFile()
         {
-            TextFieldParser parser = new TextFieldParser(this.PrimaryUnitFileInputPath);
+            using (TextFieldParser parser = new TextFieldParser(this.PrimaryUnitFileInputPath))
+            {
 
             parser.TextFieldType = FieldType.Delimited;
             if (PrimaryUnitFileSelectedFileType == SupportedFileType.CSV)
@@ -1771,6 +1774,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 throw new Exception(
                     "The number of primary units in your input file is less than that specified in the Number of Primary Units in the Sample entry.");
+            }
             }
 
             if ((DS.MyPrimaryUnits.Where(a => a.SecondaryUniverse <= 0)).Count() > 0)
