@@ -91,9 +91,9 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 // type.
                 PrevDataFilterIndex = myFileDialog.FilterIndex;
                 DataFileInputPath = myFileDialog.FileName;
-                // The extension comparison is case-sensitive, so ".TXT" falls through to
-                // ChooseAFile and Process then reads no data.
-                switch (Path.GetExtension(DataFileInputPath))
+                // The extension comparison ignores letter case, so ".TXT" is treated as ".txt".
+                // Any other extension falls through to ChooseAFile and Process then reads no data.
+                switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         DataFileSelectedFileType = SupportedFileType.Text;
