@@ -158,7 +158,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 // extension outside the list leaves the type unselected.
                 PrevDataFilterIndex = op.FilterIndex;
                 DataFileInputPath = op.FileName;
-                switch (Path.GetExtension(DataFileInputPath))
+                switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         DataFileSelectedFileType = SupportedFileType.Txt;
@@ -271,7 +271,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             if (result == true)
             {
                 UniverseFileInputPath = op.FileName;
-                switch (Path.GetExtension(UniverseFileInputPath))
+                switch (Path.GetExtension(UniverseFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         UniverseFileSelectedFileType = SupportedFileType.Txt;
@@ -294,9 +294,9 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             }
             else
             {
-                // Cancelling clears the path. The frame file type set by an earlier choice stays
-                // as it was.
+                // Cancelling clears any previously chosen frame file.
                 UniverseFileInputPath = "";
+                UniverseFileSelectedFileType = SupportedFileType.NoneSelected;
             }
         }
         #endregion
@@ -1270,7 +1270,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 // Reading starts at the row of the chosen first cell and runs to the used range's
                 // row count. The column is taken from the chosen cell as well.
-                for (int MyRow = MyDataRange1.Row; MyRow <= MyUsedRows.Rows.Count; MyRow++)
+                for (int MyRow = MyDataRange1.Row - MyUsedRows.Row + 1; MyRow <= MyUsedRows.Rows.Count; MyRow++)
                 {
                     var MyNewItem = new SampleDataRow();
                     switch (SelectedDataFileFormatType)
@@ -1488,7 +1488,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 // The frame rows start at the frame-size cell's row. The sample-size column is
                 // taken from its own cell. Both cells are expected on the same row, which
                 // ReadyToProceed checks.
-                for (int MyRow = MyUniverseSizeRange.Row; MyRow <= MyTotalRows; MyRow++)
+                for (int MyRow = MyUniverseSizeRange.Row - MyUsedRows.Row + 1; MyRow <= MyTotalRows; MyRow++)
                 {
                     var MyNewItem = new UniverseDataRow();
                     // An empty frame-size cell ends the frame list. An empty sample-size cell on a
