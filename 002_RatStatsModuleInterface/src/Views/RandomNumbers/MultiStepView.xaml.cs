@@ -65,6 +65,11 @@ namespace RatStats.Module.Interface.Views.RandomNumbers
             {
                 return;
             }
+            if (Validation.GetErrors(ThirdSetLowTextBox).Count > 0 || Validation.GetErrors(ThirdSetHighTextBox).Count > 0
+                || Validation.GetErrors(FourthSetLowTextBox).Count > 0 || Validation.GetErrors(FourthSetHighTextBox).Count > 0)
+            {
+                return;
+            }
 
             // Every highlight goes back to its default before the check, so only errors from this
             // attempt stay marked. ClearValue drops the local red brush and lets the style's brush
