@@ -270,7 +270,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
         }
 
         /// <summary>
-        /// Sets the input file type from the file extension, using an exact, case-sensitive match.
+        /// Sets the input file type from the file extension, ignoring letter case.
         /// Cancelling the dialog clears the path and marks the type as unsupported.
         /// </summary>
         private void OnSelectDataFileCommand(object arg)
@@ -285,7 +285,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             {
                 PrevDataFilterIndex = ofd.FilterIndex;
                 DataFileInputPath = ofd.FileName;
-                switch (Path.GetExtension(DataFileInputPath))
+                switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         DataFileSelectedFileType = SupportedFileType.TXT;

@@ -981,9 +981,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     PrevDataFilterIndex = openFileDialog1.FilterIndex;
                     DataFileInputPath = openFileDialog1.FileName;
 
-                    // The extension match is case-sensitive. For example, ".TXT" or ".CSV" fall to
-                    // Unknown and no preview is shown.
-                    switch (Path.GetExtension(DataFileInputPath))
+                    // The extension match ignores letter case, so ".TXT" is read as ".txt".
+                    switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                     {
                         case ".txt":
                             DataFileSelectedFileType = SupportedFileType.Text;

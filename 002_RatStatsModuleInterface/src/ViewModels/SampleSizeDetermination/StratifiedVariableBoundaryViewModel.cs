@@ -757,7 +757,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     DataFileInputPath = openFileDialog.FileName;
                     // The match is on the extension exactly as written, so any extension not
                     // listed becomes UNSUPPORTED.
-                    switch (Path.GetExtension(DataFileInputPath))
+                    switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                     {
                         case ".txt":
                             DataFileSelectedFileType = SupportedFileType.TXT;

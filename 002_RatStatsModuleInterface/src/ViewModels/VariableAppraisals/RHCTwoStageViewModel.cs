@@ -200,9 +200,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
 
                 DataFileInputPath = open.FileName;
 
-                // The file type comes only from the extension, and the comparison is
-                // case-sensitive, so ".TXT" counts as unsupported.
-                switch (Path.GetExtension(DataFileInputPath))
+                // The file type comes only from the extension, whatever its letter case.
+                switch (Path.GetExtension(DataFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         DataFileSelectedFileType = SupportedFileType.TXT;
@@ -311,7 +310,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             {
                 PrimaryUnitFileInputPath = open.FileName;
 
-                switch (Path.GetExtension(PrimaryUnitFileInputPath))
+                switch (Path.GetExtension(PrimaryUnitFileInputPath).ToLowerInvariant())
                 {
                     case ".txt":
                         PrimaryUnitFileSelectedFileType = SupportedFileType.TXT;
