@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using RatStats.Module.Infastructure.SampleSizeDetermination.FrameDistributionSupport;
+using RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariableBoundarySupport;
 using RatStats.Module.Interface.ViewModels.SampleSizeDetermination;
 using Xunit;
 
@@ -79,6 +81,44 @@ namespace RatStats.Tests
             Assert.Equal(4, preview.DataPreview.Rows.Count);
             Assert.Equal("42", preview.DataPreview.Rows[3][1]);
             Assert.Equal("S3", preview.DataPreview.Rows[3][2]);
+        }
+
+        [Fact]
+        public void FrameDistributionSamplesAStratumOfOneRowWhole()
+        {
+            // A stratum of one row, sampled whole, adds no variance in either phase.
+            var fd = new FrameDistribution { MinErrorRate = 90, MaxErrorRate = 90, ExcelReportPath = TempFile(".xlsx") };
+            fd.Dataset = new FrameDistributionDataset();
+            fd.Dataset.DataRows.Add(new FrameDistributionDataRow { RowNumber = 1, Amount = 500, Label = "B", FrameCount = 1, SampleSize = 1 });
+            for (int i = 2; i <= 3; i++)
+            {
+                fd.Dataset.DataRows.Add(new FrameDistributionDataRow { RowNumber = i, Amount = 100 * i, Label = "A", FrameCount = 2, SampleSize = 2 });
+            }
+            Assert.Equal(1, fd.Calculate(12345));
+        }
+
+        [Fact]
+        public void BoundaryScreenReadsAnExcelSheetFromTheAmountCellDown()
+        {
+            // A heading above the amounts, which start at A2.
+            string path = TempFile(".xlsx");
+            var book = new XSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Frame");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("Amount");
+            for (int r = 1; r <= 6; r++)
+            {
+                sheet.CreateRow(r).CreateCell(0).SetCellValue(100 * r);
+            }
+            using (var stream = File.Create(path))
+            {
+                book.Write(stream);
+            }
+
+            var viewModel = new StratifiedVariableBoundaryViewModel(new RecordingRegionManager()) { DataFileInputPath = path, AmountCell = "A2" };
+            viewModel.DataFileLoadExcelSheets();
+            viewModel.ProcessDataExcelFile();
+            var data = (StratifiedVariableBoundaryDataset)typeof(StratifiedVariableBoundaryViewModel).GetField("DS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewModel);
+            Assert.Equal(new[] { 100m, 200, 300, 400, 500, 600 }, data.DataRows.Select(r => r.Amount));
         }
     }
 }

@@ -75,6 +75,15 @@ namespace RatStats.Tests
             Assert.Contains("       95%" + Screen.Shown(reportViewModel, view, "TOTAL_CL95_SAMPLE_PRECISION").PadLeft(21), text);
             Assert.Equal("7%", Screen.Shown(reportViewModel, view, "SPCUSTOM_HEADER"));
         }
+
+        [Fact]
+        public void KnownTotalLargerThanEveryStratumTakesEachWhole()
+        {
+            // Shares of 100 by N_h S_h (1,000 and 2,000): 34 and 67, more than 20 and 40.
+            var report = Stratified(SampleSizeStratifedTotalSampleType.SampleSizeKnown, (100, 50, 20), (500, 50, 40));
+            Assert.Equal(new long[] { 20, 40 }, report.Strata.Select(s => s.SampleSize));
+            Assert.Equal(0, report.OverallConfidenceLimit_NinetyFivePercent.Precision_Percent);
+        }
     }
 }
 
@@ -113,6 +122,23 @@ namespace RatStats.Tests
             Assert.Equal(new long[] { 20, 20, 20 }, boundary.Strata.Select(s => s.FrameCount));
             Assert.Equal(new[] { 10, 10, 10 }, boundary.Strata.Select(s => s.SampleSize));
             Assert.Equal(new[] { 4000m, 16000m }, boundary.Strata.Take(2).Select(s => s.MaximumBounds));
+        }
+
+        [Fact]
+        public void StrataByLabelAreBoundedByTheSmallestAndLargestAmounts()
+        {
+            var data = new StratifiedVariableBoundaryDataset();
+            foreach (var row in new[] { (50m, "A"), (10m, "B"), (90m, "A"), (30m, "B") })
+            {
+                data.DataRows.Add(new StratifiedVariableBoundaryDataRow { Amount = row.Item1, Label = row.Item2 });
+            }
+            var boundary = new StratifiedVariableBoundary
+            {
+                DS = data, UserRequestedSampleSize = 2, UserRequestedErrorRate = 0.05m,
+                UserRequestedOptimizationType = StratifiedVariableBoundaryOptimizationType.STRATA_PER_LABEL,
+            };
+            boundary.StratifyByLabel();
+            Assert.Equal(new[] { 10m, 90m }, new[] { boundary.OverallMinimalBounds, boundary.OverallMaximumBounds });
         }
 
         [Fact]

@@ -65,6 +65,21 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void UnrestrictedSampleOfTwoTakesTheTOfOneDegreeOfFreedom()
+        {
+            // t(0.90, 1) = tan(0.4π) = 3.077684.
+            var regions = new RecordingRegionManager();
+            var viewModel = new UnrestrictedViewModel(regions)
+            {
+                UniverseSize = 1000, TwoSidedConfidenceLevelPercent = 90, SelectedDataFileFormatType = DataFileFormatType.Examined,
+                DataFileInputPath = TempFile(".csv", "12", "15"), DataFileSelectedFileType = SupportedFileType.Csv, DataFirstColumn = 1,
+            };
+            viewModel.Process();
+            var report = (UnrestrictedVariableAppraisal.ReportData)regions.Requests.Last().Parameters["ReportData"];
+            Assert.Equal(3.077684, report.ExaminedGroup.EightyPercent_Confidence.T_Value, 3);
+        }
+
+        [Fact]
         public void EmpiricalLikelihoodNeedsTwoValuesThatDiffer()
         {
             Assert.False(EmpiricalLikelihoodConfidenceInterval.Calculate(new[] { new[] { 5.0 } }, new[] { 1.0 }, 90).Success);

@@ -104,6 +104,20 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void TwoStageUnrestrictedGivesUnderstatementsTheirSpreadAndLimits()
+        {
+            // Audited above examined: unit 1's differences -2 and +2 cancel, with standard deviation
+            // √8; unit 2's are -3 and -1, so the projected difference is negative and has limits.
+            var regions = new RecordingRegionManager();
+            TwoStage(regions, DataFileFormatType.ExaminedDifference, new[] { "10,12", "10,8", "10,13", "10,11" }, "1,10,2", "2,10,2").Process();
+            var report = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView");
+            Assert.Equal(Math.Sqrt(8), report.MyPrimaryUnits[0].DifferenceGroup.Group_StandardDeviation, 9);
+            var difference = report.OverallDifferenceGroup;
+            Assert.True(difference.Group_TEMEST < 0);
+            Assert.True(difference.NinetyFivePercent_Confidence.LowerLimit < difference.Group_TEMEST && difference.Group_TEMEST < difference.NinetyFivePercent_Confidence.UpperLimit);
+        }
+
+        [Fact]
         public void RhcTwoStageWeightsEachUnitByItsGroup()
         {
             // Unit A: 10 secondary units, sample 2 (5, 7), size 4 in a group of size 10: 10/4·6·10 = 150.
