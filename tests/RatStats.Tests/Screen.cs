@@ -19,7 +19,7 @@ namespace RatStats.Tests
             {
                 folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
             }
-            string xaml = File.ReadAllText(Path.Combine(folder, "002_RatStatsModuleInterface", "src", "Views", view + ".xaml"));
+            string xaml = File.ReadAllText(Path.Combine(folder, "RatStats.Module.Interface", "src", "Views", view + ".xaml"));
             Match binding = Regex.Match(xaml, @"\{Binding " + path + @"(, StringFormat='(?<format>[^']*)')?\}");
             Assert.True(binding.Success, view + " does not show " + path);
             object value = source.GetType().GetProperty(path).GetValue(source);
