@@ -373,7 +373,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 decimal eps;
                 decimal tt, tmean, tsd;
                 decimal TTBC;
-                decimal temp_DIV;
+                decimal allStrataCapped;
                 string[] TAGC;
 
                 foreach (Stratum s in Strata)
@@ -552,11 +552,11 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                     {
                                                                         if (Strata[ccc - 1].MaxSW == 0.0M)
                                                                         {
-                                                                            decimal n1234 = Strata[ccc - 1].STRRATIO / (1.0M - TTBC);
+                                                                            decimal uncappedShare = Strata[ccc - 1].STRRATIO / (1.0M - TTBC);
                                                                             // The redistributed sizes are truncated, not rounded
                                                                             // up like the first allocation, so the sum after
                                                                             // capping can be slightly below tb.
-                                                                            nb[i, k, ccc] = (long)(n1234 * tt);
+                                                                            nb[i, k, ccc] = (long)(uncappedShare * tt);
                                                                             if (nb[i, k, ccc] < 30)
                                                                             {
                                                                                 TAGC[1] = "Y";
@@ -575,10 +575,10 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                 // every stratum was capped. In that case the sample
                                                                 // is the whole universe, and the cells show "---"
                                                                 // instead of numbers.
-                                                                temp_DIV = 1;
+                                                                allStrataCapped = 1;
                                                                 for (int ccc = 1; ccc <= Strata.Count; ccc++)
                                                                 {
-                                                                    temp_DIV = temp_DIV * Strata[ccc - 1].MaxSW;
+                                                                    allStrataCapped = allStrataCapped * Strata[ccc - 1].MaxSW;
                                                                     // Marker suffixes: "(*)" means under 30, "(#)" means
                                                                     // equal to the whole stratum, and "(*,#)" means
                                                                     // both. The warning flags below search for these
@@ -588,7 +588,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                                                                 for (int ccc = 1; ccc <= Strata.Count; ccc++)
                                                                 {
-                                                                    if (temp_DIV == 1)
+                                                                    if (allStrataCapped == 1)
                                                                     {
                                                                         sb[i, k, ccc] = "---";
                                                                     }
@@ -1004,8 +1004,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     {
                         if (Strata[i-1].MaxSW == 0)
                         {
-                            decimal ip = Strata[i-1].STRRATIO / (1.0M - TOTALWATLE);
-                            nb[1, 1, i] = (long)(ip * tt);
+                            decimal uncappedShare = Strata[i-1].STRRATIO / (1.0M - TOTALWATLE);
+                            nb[1, 1, i] = (long)(uncappedShare * tt);
                             if (nb[1, 1, i] < 30)
                             {
                                 TAGC[1] = "Y";
@@ -1020,16 +1020,16 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     TTBACK = "N";
                 }
 
-                // dummy4 equals 1 only when every stratum is capped, and then every stratum text
-                // becomes "---".
-                decimal dummy4 = 1;
+                // allStrataCapped equals 1 only when every stratum is capped, and then every
+                // stratum text becomes "---".
+                decimal allStrataCapped = 1;
                 decimal standardError;
                 decimal finiteCorrection;
                 decimal stratumError;
                 decimal overallError = 0;
                 foreach (Stratum s in Strata)
                 {
-                    dummy4 = dummy4 * s.MaxSW;
+                    allStrataCapped = allStrataCapped * s.MaxSW;
                 }
                 for (int j = 1; j <= Strata.Count; j++)
                 {
@@ -1051,7 +1051,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     // stratified mean. Its square root is taken after the loop.
                     overallError = overallError + Strata[j - 1].EstimatedUniverseSize / div2 * (Strata[j - 1].EstimatedUniverseSize / div2) * (stratumError * stratumError);
 
-                    if (dummy4 == 1)
+                    if (allStrataCapped == 1)
                     {
                         sb[1, 1, j] = "---";
                     }
