@@ -309,7 +309,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 
                     this.PlotHelp.Add((decimal) OutcomeCounts/TotalRuns);
-                    this.DiffHelp.Add((DiffTotal)/(decimal)TotalRuns);
+                    this.DiffHelp.Add((DiffTotal)/TotalRuns);
 
                 }
                 
@@ -470,8 +470,8 @@ using Excel = Microsoft.Office.Interop.Excel;
                         }
                         // Converts hit counts into coverage fractions in place, so the array holds
                         // counts until this line.
-                        CoverageErrors[CoverageCount, er] = CoverageErrors[CoverageCount, er]/(decimal) TotalRuns;
-                        MeanErrors[CoverageCount, er] = MeanErrors[CoverageCount, er] / (decimal)TotalRuns;
+                        CoverageErrors[CoverageCount, er] = CoverageErrors[CoverageCount, er]/TotalRuns;
+                        MeanErrors[CoverageCount, er] = MeanErrors[CoverageCount, er] / TotalRuns;
                     }
 
 

@@ -230,7 +230,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 
 			for (int i = 0; i < Strata.Count; i++)
 			{
-				Strata[i].Simulation_SampleSize = (decimal)UserRequestedSampleSize / (decimal)UserRequestedStrataCount;
+				Strata[i].Simulation_SampleSize = UserRequestedSampleSize / (decimal)UserRequestedStrataCount;
 			}
 
 			decimal Sim_Fix = StratifyForVariableEstimate_FixSampleSize();
@@ -353,7 +353,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 			{
 				// Remainders are taken before flooring; the largest ones get the leftover units,
 				// each at most once.
-				Strata[i].Simulation_SampleSizeRemainder = Strata[i].Simulation_SampleSize - (decimal)Math.Floor(Strata[i].Simulation_SampleSize);
+				Strata[i].Simulation_SampleSizeRemainder = Strata[i].Simulation_SampleSize - Math.Floor(Strata[i].Simulation_SampleSize);
 			}
 			for (int i = 0; i < Strata.Count; i++)
 			{
@@ -566,7 +566,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 			{
 				if (Strata[i].Simulation_SampleSize >= Strata[i].Simulation_StratCount)
 				{
-					Strata[i].Simulation_SampleSize = (decimal)Strata[i].Simulation_StratCount;
+					Strata[i].Simulation_SampleSize = Strata[i].Simulation_StratCount;
 					FixedVal -= Strata[i].Simulation_SampleSize;
 					Simulation_FixCheck[i] = true;
 				}
@@ -827,7 +827,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 			// into the estimate.
 			if (ActualDollarStandardError != 0)
 			{
-				SRS_VariableEstimate = (decimal?)OverallSampleSize * (SimpleRandomSampleDollarStandardError * SimpleRandomSampleDollarStandardError) / (ActualDollarStandardError * ActualDollarStandardError);
+				SRS_VariableEstimate = OverallSampleSize * (SimpleRandomSampleDollarStandardError * SimpleRandomSampleDollarStandardError) / (ActualDollarStandardError * ActualDollarStandardError);
 			}
 			else
 			{
@@ -836,7 +836,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 
 			if (ActualCountStandardError != 0)
 			{
-				SRS_AttributeEstimate = (decimal?)OverallSampleSize * (SimpleRandomSampleCountStandardError * SimpleRandomSampleCountStandardError) / (ActualCountStandardError * ActualCountStandardError);
+				SRS_AttributeEstimate = OverallSampleSize * (SimpleRandomSampleCountStandardError * SimpleRandomSampleCountStandardError) / (ActualCountStandardError * ActualCountStandardError);
 			}
 			else
 			{
@@ -845,7 +845,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 
 			if (ActualDollarStandardError != 0)
 			{
-				DUS_VariableEstimate = (decimal?)OverallSampleSize * (DollarUnitDollarStandardError * DollarUnitDollarStandardError) / (ActualDollarStandardError * ActualDollarStandardError);
+				DUS_VariableEstimate = OverallSampleSize * (DollarUnitDollarStandardError * DollarUnitDollarStandardError) / (ActualDollarStandardError * ActualDollarStandardError);
 			}
 			else
 			{

@@ -100,7 +100,7 @@ namespace RatStats.Module.Infastructure.SampleSizeDetermination.StratifiedVariab
 			//actual count var help
 			if (SampleSize != 0)
 			{
-				ActualCountVarHelp = ((decimal)(FrameCount * (FrameCount - SampleSize)) * AdjustedErrorRate) * (decimal.One - AdjustedErrorRate) / SampleSize;
+				ActualCountVarHelp = (FrameCount * (FrameCount - SampleSize) * AdjustedErrorRate) * (decimal.One - AdjustedErrorRate) / SampleSize;
 			}
 			else
 			{

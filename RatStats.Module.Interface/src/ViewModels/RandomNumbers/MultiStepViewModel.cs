@@ -1017,7 +1017,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 // Only the low 16 bits of the clock ticks are kept, so a seed taken from the clock
                 // lies between 0 and 65535. This value is also what the report records as the seed
                 // number.
-                UserCode = (double)(DateTime.Now.Ticks & 0x00000000FFFF); //generated seed
+                UserCode = DateTime.Now.Ticks & 0x00000000FFFF; //generated seed
             }
             // The three seeds are chained. Each call is fed the previous call's TrackingSeed, and
             // each is bounded by the modulus that its generator uses in the Calculate methods

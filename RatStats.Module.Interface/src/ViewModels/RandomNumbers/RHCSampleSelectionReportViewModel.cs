@@ -123,7 +123,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
 
                 // The population count is passed on as null when the report has no value for it,
                 // so the view can leave the field blank.
-                this.PrimaryUnitsInPopulation = (this.RD.PrimaryUnitsInPopulation == null ? null : (double?)this.RD.PrimaryUnitsInPopulation);
+                this.PrimaryUnitsInPopulation = (this.RD.PrimaryUnitsInPopulation == null ? null : RD.PrimaryUnitsInPopulation);
                 this.NumberOfUnits = this.RD.NumberOfUnits;
                 this.SampleUnitType = this.RD.SampleUnitType;
                 this.SeedNumberOne = this.RD.FirstSeed;

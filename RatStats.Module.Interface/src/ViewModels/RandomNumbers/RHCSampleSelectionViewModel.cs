@@ -468,7 +468,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             double SeedTwo;
             if (UserSelectedSeedOptionIndex == RHCUserSeedSelectionType.UserDefinedSeedOne || UserSelectedSeedOptionIndex == RHCUserSeedSelectionType.UserDefinedSeedOneAndSeedTwo)
             {
-                Seed = (double)((int)UserProvidedSeedOne);
+                Seed = (int)UserProvidedSeedOne;
             }
             else
             {
@@ -638,7 +638,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                 {
                     I = I + 1;
                     L = SortedU[I];
-                    UV[I, 0] = (double)L;
+                    UV[I, 0] = L;
                     // SortedU values are 1-based, so L-1 is the row index. Each group's size total
                     // accumulates into NumberOfUnitTimesValue, and this total is used for the
                     // selection with probability proportional to size.
@@ -655,7 +655,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
                     {
                         I = I + 1;
                         L = SortedU[I];
-                        UV[I, 0] = (double) L;
+                        UV[I, 0] = L;
                         UV[I, 1] = MySampleSelection.PrimaryDataRows[L - 1].PrimaryUnitSize;
                         NumberOfUnitTimesValue[j] = NumberOfUnitTimesValue[j] + UV[I, 1];
                     }
@@ -663,7 +663,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             }
             if (UserSelectedSeedOptionIndex == RHCUserSeedSelectionType.UserDefinedSeedTwo || UserSelectedSeedOptionIndex == RHCUserSeedSelectionType.UserDefinedSeedOneAndSeedTwo)
             {
-                SeedTwo = (double)((int)UserProvidedSeedTwo);
+                SeedTwo = (int)UserProvidedSeedTwo;
             }
             else
             {

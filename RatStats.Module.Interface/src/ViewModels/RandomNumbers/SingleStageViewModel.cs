@@ -169,7 +169,7 @@ namespace RatStats.Module.Interface.ViewModels.RandomNumbers
             // A seed from the clock keeps its low 16 bits, as on the multi-step screen.
             double SeedNumber = SelectedSeedGenerationType == SeedGenerationType.Seed
                 ? (double)UserProvidedSeed
-                : (double)(DateTime.Now.Ticks & 0xFFFF);
+                : DateTime.Now.Ticks & 0xFFFF;
             SingleStageReportData RD = DrawSingleStage(SeedNumber, FrameLow, FrameHigh, SequentialNumberCount, SparesNumberCount);
             RD.AuditTitle = AuditReviewTitle;
             RD.TextFileOutput = TextFileOutput;

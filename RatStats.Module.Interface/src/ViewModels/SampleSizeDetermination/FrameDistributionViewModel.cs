@@ -239,7 +239,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             // The percent is completed stages over TotalTasks. For example, 53 of 107 is 0.495,
             // which the invariant culture's P0 format shows as "50 %".
             CompletionPercent =
-                ((decimal) TasksProcessed / (decimal) TotalTasks).ToString("P0", CultureInfo.InvariantCulture);
+                (TasksProcessed / (decimal) TotalTasks).ToString("P0", CultureInfo.InvariantCulture);
         }
 
 
@@ -606,24 +606,24 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             {
                                 FrameDistributionTestDatasetRow row = new FrameDistributionTestDatasetRow();
 
-                                string s1 = (string) fields[0];
+                                string s1 = fields[0];
                                 row.RowNumber = int.Parse(s1);
 
-                                string s2 = (string)fields[1];
+                                string s2 = fields[1];
                                 if (s2 == "$-")
                                     s2 = "$0";
                                 row.Dollar = decimal.Parse(s2, NumberStyles.Any);
 
-                                string s3 = (string) fields[2];
+                                string s3 = fields[2];
                                 row.StratumNumber = int.Parse(s3);
 
-                                string s4 = (string) fields[3];
+                                string s4 = fields[3];
                                 row.TotalFrameCount = int.Parse(s4);
 
-                                string s5 = (string) fields[4];
+                                string s5 = fields[4];
                                 row.SampleSize = int.Parse(s5);
 
-                                string s8 = (string) fields[7];
+                                string s8 = fields[7];
                                 row.ErrorAmount = decimal.Parse(s8, NumberStyles.Any);
 
                                 ds.DataRows.Add(row);
@@ -686,10 +686,10 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             {
                                 FrameDistributionTestDatasetErrorRateRow row = new FrameDistributionTestDatasetErrorRateRow();
 
-                                string s1 = (string)fields[0];
+                                string s1 = fields[0];
                                 row.RowNumber = int.Parse(s1);
 
-                                string s2 = (string)fields[1];
+                                string s2 = fields[1];
                                 if (s2 == "$-")
                                     s2 = "$0";
                                 row.Dollar = decimal.Parse(s2, NumberStyles.Any);
@@ -795,7 +795,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             row.RowNumber = _DataFileHasHeaders ? i - 1 : i;
                             row.StrataNumber = row.RowNumber;
 
-                            string s1 = (string)fields[0];
+                            string s1 = fields[0];
                             // "$-" is how an accounting-formatted zero is written. It is mapped to
                             // "$0" so decimal.Parse with NumberStyles.Any accepts it.
                             if (s1 == "$-")
@@ -803,15 +803,15 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             row.Amount = decimal.Parse(s1, NumberStyles.Any);
 
 
-                            string s2 = (string)fields[1];
+                            string s2 = fields[1];
                             row.Label = s2;
 
-                            string s3 = (string)fields[2];
+                            string s3 = fields[2];
                             if (s3 == "$-")
                                 s3 = "$0";
                             row.FrameCount = decimal.Parse(s3, NumberStyles.Any);
 
-                            string s4 = (string)fields[3];
+                            string s4 = fields[3];
                             if (s4 == "$-")
                                 s4 = "$0";
                             row.SampleSize = decimal.Parse(s4, NumberStyles.Any);
@@ -1220,9 +1220,9 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
                         for (int col = 1; col <= colcount; col++)
                         {
-                            if (((object[,])ep.RowData)[row, col] != null)
+                            if (ep.RowData[row, col] != null)
                             {
-                                dr[col] = ((object[,])ep.RowData)[row, col].ToString();
+                                dr[col] = ep.RowData[row, col].ToString();
                             }
                             else
                             {

@@ -241,7 +241,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
             // progress against TotalTasks, which defaults to 2000. For example, 500 stages
             // completed gives 500/2000 = 0.25, shown as "25%" with the invariant culture. The
             // value is not capped, so more stages than TotalTasks would show above 100%.
-            CompletionPercent = ((decimal)TasksProcessed / (decimal)TotalTasks).ToString("P0", CultureInfo.InvariantCulture);
+            CompletionPercent = (TasksProcessed / (decimal)TotalTasks).ToString("P0", CultureInfo.InvariantCulture);
         }
 
         private string _AmountCell = "";
@@ -426,7 +426,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         // With no user seed, the seed is the low 16 bits of the current tick
                         // count. It always falls in 0..65535 and differs between runs, so those
                         // runs cannot be repeated.
-                        SDS.RandomizerSeed = (double)(DateTime.Now.Ticks & 65535);
+                        SDS.RandomizerSeed = DateTime.Now.Ticks & 65535;
                     }
                 }
                 else
@@ -961,11 +961,11 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         var dr = dt.NewRow();
                         for (int col = 1; col <= LastColumn; col++)
                         {
-                            if (((object[,])ep.RowData)[row, col] != null)
+                            if (ep.RowData[row, col] != null)
                             {
                                 // Null cells become empty strings so that every preview cell holds
                                 // text.
-                                dr[col - 1] = ((object[,])ep.RowData)[row, col].ToString();
+                                dr[col - 1] = ep.RowData[row, col].ToString();
                             }
                             else
                             {

@@ -529,7 +529,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                     TTBACK = "N";
                                                                     for (int ccc = 1; ccc <= Strata.Count; ccc++)
                                                                     {
-                                                                        if ((decimal)nb[i, k, ccc] > Strata[ccc - 1].EstimatedUniverseSize)
+                                                                        if (nb[i, k, ccc] > Strata[ccc - 1].EstimatedUniverseSize)
                                                                         {
                                                                             nb[i, k, ccc] = (long)Strata[ccc - 1].EstimatedUniverseSize;
                                                                             Strata[ccc - 1].MaxSW = 1.0M;
@@ -561,7 +561,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                             {
                                                                                 TAGC[1] = "Y";
                                                                             }
-                                                                            Strata[ccc - 1].STRRATIO = (decimal)nb[i, k, ccc] / tb[i, k];
+                                                                            Strata[ccc - 1].STRRATIO = nb[i, k, ccc] / tb[i, k];
                                                                         }
                                                                     }
                                                                     if (TTBACK != "Y")
@@ -596,7 +596,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                     {
                                                                         if (nb[i, k, ccc] >= 30)
                                                                         {
-                                                                            if ((decimal)nb[i, k, ccc] != Strata[ccc - 1].EstimatedUniverseSize)
+                                                                            if (nb[i, k, ccc] != Strata[ccc - 1].EstimatedUniverseSize)
                                                                             {
                                                                                 sb[i, k, ccc] = nb[i, k, ccc].ToString();
                                                                             }
@@ -608,7 +608,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                                                         }
                                                                         if (nb[i, k, ccc] < 30)
                                                                         {
-                                                                            if ((decimal)nb[i, k, ccc] != Strata[ccc - 1].EstimatedUniverseSize)
+                                                                            if (nb[i, k, ccc] != Strata[ccc - 1].EstimatedUniverseSize)
                                                                             {
                                                                                 sb[i, k, ccc] = nb[i, k, ccc] + " (*)";
                                                                                 TagB[i, k, ccc] = " (*)";
@@ -642,7 +642,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                                         tb[i, k] = 0;
                                         for (int SC = 1; SC <= Strata.Count; SC++)
                                         {  
-                                            tb[i, k] = tb[i, k] + (decimal)nb[i, k, SC];
+                                            tb[i, k] = tb[i, k] + nb[i, k, SC];
                                         }
                                         // tb is reused here. It changes from the formula value to
                                         // the sum of the rounded stratum sizes, which is what the
@@ -932,7 +932,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 decimal totalUniverseSize = 0;
                 for (int i = 1; i <= Strata.Count; i++)
                 {
-                    if ((decimal)nb[1, 1, i] <= Strata[i - 1].EstimatedUniverseSize)
+                    if (nb[1, 1, i] <= Strata[i - 1].EstimatedUniverseSize)
                     {
                         allStrataExceeded = false;
                         break;
@@ -954,12 +954,12 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         Strata[i-1].STRRATIO = Strata[i - 1].EstimatedUniverseSize / totalUniverseSize;
                         if (nb[1, 1, i] > 30)
                         {
-                            sb[1, 1, i] = (decimal)Strata[i-1].EstimatedUniverseSize + " (#)";
+                            sb[1, 1, i] = Strata[i - 1].EstimatedUniverseSize + " (#)";
                             TagB[1, 1, i] = " (#)";
                         }
                         else
                         {
-                            sb[1, 1, i] = (decimal)Strata[i - 1].EstimatedUniverseSize + " (*,#)";
+                            sb[1, 1, i] = Strata[i - 1].EstimatedUniverseSize + " (*,#)";
                             TagB[1, 1, i] = " (*,#)";
                         }
                     }
@@ -978,7 +978,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 {
                     for (int i = 1; i <= Strata.Count; i++)
                     {
-                        if ((decimal)nb[1, 1, i] > Strata[i-1].EstimatedUniverseSize)
+                        if (nb[1, 1, i] > Strata[i-1].EstimatedUniverseSize)
                         {
                             nb[1, 1, i] = (long)(Strata[i - 1].EstimatedUniverseSize);
                             if (nb[1, 1, i] < 30)
@@ -993,7 +993,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             // Unlike the unknown-size loop, the share is restated from the capped
                             // count itself. Since the count was set to N_h, the result is the
                             // same.
-                            Strata[i - 1].STRRATIO = (decimal)nb[1, 1, i] / tb[1, 1];
+                            Strata[i - 1].STRRATIO = nb[1, 1, i] / tb[1, 1];
                         }
                     }
                     if (TTBACK == "N")
@@ -1010,7 +1010,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                             {
                                 TAGC[1] = "Y";
                             }
-                            Strata[i-1].STRRATIO = (decimal)nb[1, 1, i] / tb[1, 1];
+                            Strata[i-1].STRRATIO = nb[1, 1, i] / tb[1, 1];
                         }
                     }
                     if (TTBACK != "Y")
@@ -1037,7 +1037,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     {
                         // A stratum with zero sample adds no sampling error, instead of dividing
                         // by zero.
-                        standardError = Strata[j - 1].EstimatedStandardDeviation / Utility.Sqrt((decimal)nb[1, 1, j], null);
+                        standardError = Strata[j - 1].EstimatedStandardDeviation / Utility.Sqrt(nb[1, 1, j], null);
                     }
                     else
                     {
@@ -1045,7 +1045,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     }
                     // Finite population correction sqrt(1 - n_h/N_h). It is zero for a fully
                     // sampled stratum, so capped strata add no error.
-                    finiteCorrection = Utility.Sqrt(1 - (decimal)nb[1, 1, j] / Strata[j - 1].EstimatedUniverseSize, null);
+                    finiteCorrection = Utility.Sqrt(1 - nb[1, 1, j] / Strata[j - 1].EstimatedUniverseSize, null);
                     stratumError = standardError * finiteCorrection;
                     // Adds W_h^2 times (SE_h times fpc)^2, which builds the variance of the
                     // stratified mean. Its square root is taken after the loop.
@@ -1059,7 +1059,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     {
                         if (nb[1, 1, j] >= 30)
                         {
-                            if ((decimal)nb[1, 1, j] != Strata[j - 1].EstimatedUniverseSize)
+                            if (nb[1, 1, j] != Strata[j - 1].EstimatedUniverseSize)
                             {
                                 sb[1, 1, j] = nb[1, 1, j].ToString();
                             }
@@ -1071,7 +1071,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                         }
                         else if (nb[1, 1, j] < 30)
                         {
-                            if ((decimal)nb[1, 1, j] != Strata[j - 1].EstimatedUniverseSize)
+                            if (nb[1, 1, j] != Strata[j - 1].EstimatedUniverseSize)
                             {
                                 sb[1, 1, j] = nb[1, 1, j] + " (*)";
                                 TagB[1, 1, j] = " (*)";
@@ -1127,9 +1127,9 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                 {
                     // Each stratum's share of the sample actually allocated. It falls back to 0
                     // when nothing was allocated.
-                    Strata[j - 1].SampleSizeRatio = DS.ActualTotalSampleSize > 0 ? (decimal)Strata[j - 1].SampleSize / (decimal)DS.ActualTotalSampleSize : 0;
+                    Strata[j - 1].SampleSizeRatio = DS.ActualTotalSampleSize > 0 ? Strata[j - 1].SampleSize / (decimal)DS.ActualTotalSampleSize : 0;
                 }
-                if ((decimal)DS.ActualTotalSampleSize != TotalSampleSize)
+                if (DS.ActualTotalSampleSize != TotalSampleSize)
                 {
                     DS.SampleSizeRoundingWarning = true;
                 }

@@ -684,7 +684,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 // so 0.0523 is displayed as 5.23. It is left null, and so blank, unless the
                 // overall point estimate is above zero. A zero or negative estimate would make a
                 // percentage of it meaningless.
-                EightyPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.EightyPercent_Confidence.PrecisionPercent * 100 : (double?)null;
+                EightyPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.EightyPercent_Confidence.PrecisionPercent * 100 : null;
                 EightyPercent_CI_UpperLimit = RD.EightyPercent_Confidence.UpperLimit;
                 EightyPercent_CI_LowerLimit = RD.EightyPercent_Confidence.LowerLimit;
                 EightyPercent_CI_ZValue = RD.EightyPercent_Confidence.Z_Value;
@@ -692,7 +692,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 NinetyPercent_CI_PrecisionAmount = RD.NinetyPercent_Confidence.PrecisionAmount;
                 // Same rule as the 80% row: scaled to a percent only when the overall point
                 // estimate is positive, otherwise null.
-                NinetyPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.NinetyPercent_Confidence.PrecisionPercent * 100 : (double?)null;
+                NinetyPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.NinetyPercent_Confidence.PrecisionPercent * 100 : null;
                 NinetyPercent_CI_UpperLimit = RD.NinetyPercent_Confidence.UpperLimit;
                 NinetyPercent_CI_LowerLimit = RD.NinetyPercent_Confidence.LowerLimit;
                 NinetyPercent_CI_ZValue = RD.NinetyPercent_Confidence.Z_Value;
@@ -700,7 +700,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 NinetyFivePercent_CI_PrecisionAmount = RD.NinetyFivePercent_Confidence.PrecisionAmount;
                 // Same rule as the 80% row: scaled to a percent only when the overall point
                 // estimate is positive, otherwise null.
-                NinetyFivePercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.NinetyFivePercent_Confidence.PrecisionPercent * 100 : (double?)null;
+                NinetyFivePercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.NinetyFivePercent_Confidence.PrecisionPercent * 100 : null;
                 NinetyFivePercent_CI_UpperLimit = RD.NinetyFivePercent_Confidence.UpperLimit;
                 NinetyFivePercent_CI_LowerLimit = RD.NinetyFivePercent_Confidence.LowerLimit;
                 NinetyFivePercent_CI_ZValue = RD.NinetyFivePercent_Confidence.Z_Value;
@@ -708,7 +708,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                 CustomPercent_CI_PrecisionAmount = RD.CustomPercent_Confidence.PrecisionAmount;
                 // Same rule as the 80% row: scaled to a percent only when the overall point
                 // estimate is positive, otherwise null.
-                CustomPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.CustomPercent_Confidence.PrecisionPercent * 100 : (double?)null;
+                CustomPercent_CI_PrecisionPercent = (RD.OverallPointEstimate > 0) ? RD.CustomPercent_Confidence.PrecisionPercent * 100 : null;
                 CustomPercent_CI_UpperLimit = RD.CustomPercent_Confidence.UpperLimit;
                 CustomPercent_CI_LowerLimit = RD.CustomPercent_Confidence.LowerLimit;
                 CustomPercent_CI_ZValue = RD.CustomPercent_Confidence.Z_Value;

@@ -133,7 +133,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             limit.PrecisionAmount = z * DS.OverallStandardError;
             limit.LowerLimit = DS.OverallPointEstimate - limit.PrecisionAmount;
             limit.UpperLimit = DS.OverallPointEstimate + limit.PrecisionAmount;
-            limit.PrecisionPercent = DS.OverallPointEstimate > 0 ? limit.PrecisionAmount / DS.OverallPointEstimate : (double?)null;
+            limit.PrecisionPercent = DS.OverallPointEstimate > 0 ? limit.PrecisionAmount / DS.OverallPointEstimate : null;
         }
 
         public void SaveStrataData()

@@ -79,7 +79,7 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
             LabelCellTextBox.BorderThickness = new Thickness(1);
             ReportOutputBorder.BorderThickness = new Thickness(1);
             // The report output border is restored to the gray, 1-pixel look its XAML declares.
-            ReportOutputBorder.BorderBrush = (Brush) Brushes.Gray;
+            ReportOutputBorder.BorderBrush = Brushes.Gray;
             (DataContext as FrameDistributionViewModel).ResetFields();
 
         }
@@ -113,7 +113,7 @@ namespace RatStats.Module.Interface.Views.SampleSizeDetermination
             LabelCellTextBox.ClearValue(TextBox.BorderBrushProperty);
             LabelCellTextBox.BorderThickness = new Thickness(1);
             ReportOutputBorder.BorderThickness = new Thickness(1);
-            ReportOutputBorder.BorderBrush = (Brush) Brushes.Gray;
+            ReportOutputBorder.BorderBrush = Brushes.Gray;
 
             #endregion
 
