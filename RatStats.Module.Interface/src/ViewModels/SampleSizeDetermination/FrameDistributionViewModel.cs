@@ -336,7 +336,7 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
                     }
 
 
-                    List<Task<int>> TList = TList = new List<Task<int>>();
+                    List<Task<int>> TList = new List<Task<int>>();
 
                     double Seed = 0.0;
                     if (SelectedSeedGenerationType == SeedGenerationType.UserProvidedSeed)
