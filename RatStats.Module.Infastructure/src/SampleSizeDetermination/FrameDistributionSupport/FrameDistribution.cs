@@ -275,11 +275,9 @@ using Excel = Microsoft.Office.Interop.Excel;
                             // 1 row adds no variance.
                             var Mean = StrataSDs.Sum(d => d.ErrorAmount)/StrataSDs.Length;
 
-                            var Expected = Mean;
-
                             foreach (var d in StrataSDs.Select(d => d.ErrorAmount).ToList())
                             {
-                                var Tdiff = d - Expected;
+                                var Tdiff = d - Mean;
                                 sumList.Add(Tdiff*Tdiff);
                             }
 
@@ -435,11 +433,9 @@ using Excel = Microsoft.Office.Interop.Excel;
                                 var sumList = new List<decimal>();
                                 var Mean = StrataSDs.Sum(d => d.ErrorAmount) / StrataSDs.Length;
 
-                                var Expected = Mean;
-
                                 foreach (var d in StrataSDs.Select(d => d.ErrorAmount).ToList())
                                 {
-                                    var Tdiff = d - Expected;
+                                    var Tdiff = d - Mean;
                                     sumList.Add(Tdiff * Tdiff);
                                 }
 

@@ -783,7 +783,8 @@ namespace RatStats.Module.Interface.ViewModels.SampleSizeDetermination
 
 
                     // Only the first line is treated as a header, and only when the user ticked
-                    // the headers option. Lines with no non-empty fields are skipped but still counted in i.
+                    // the headers option. Lines with no non-empty fields are skipped but still counted
+                    // in i.
                     if (!(i == 1 && _DataFileHasHeaders))
                     {
                         if (fields.Any(a => a != ""))
