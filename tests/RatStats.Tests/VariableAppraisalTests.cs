@@ -95,6 +95,45 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void TwoStageUnrestrictedReadsExcelSheetsWhoseColumnAIsEmpty()
+        {
+            // Both sheets leave column A empty and have a heading in row 1: data IDs in B and
+            // amounts in C, frame IDs in B, frame sizes in C and sample sizes in D.
+            Func<string, object[][], string> workbook = (name, rows) =>
+            {
+                string path = TempFile(".xlsx");
+                var book = new XSSFWorkbook();
+                var sheet = book.CreateSheet(name);
+                for (int r = 0; r < rows.Length; r++)
+                {
+                    var row = sheet.CreateRow(r);
+                    for (int c = 0; c < rows[r].Length; c++)
+                    {
+                        if (rows[r][c] is string text) row.CreateCell(c + 1).SetCellValue(text);
+                        else row.CreateCell(c + 1).SetCellValue(Convert.ToDouble(rows[r][c]));
+                    }
+                }
+                using (var stream = File.Create(path)) book.Write(stream);
+                return path;
+            };
+            var regions = new RecordingRegionManager();
+            var viewModel = TwoStage(regions, DataFileFormatType.ExaminedAmt, new string[0]);
+            viewModel.DataFileInputPath = workbook("Claims", new[] { new object[] { "ID", "Paid" }, new object[] { "a", 10 }, new object[] { "b", 20 },
+                new object[] { "c", 30 }, new object[] { "d", 5 }, new object[] { "e", 15 } });
+            viewModel.DataFileSelectedFileType = SupportedFileType.Excel;
+            viewModel.DataFileLoadExcelSheets();
+            viewModel.DataFirstCell = "C2";
+            viewModel.UniverseFileInputPath = workbook("Frame", new[] { new object[] { "Unit", "Frame", "Sample" }, new object[] { 1, 10, 3 }, new object[] { 2, 20, 2 } });
+            viewModel.UniverseFileSelectedFileType = SupportedFileType.Excel;
+            viewModel.UniverseFileLoadExcelSheets();
+            viewModel.UniverseSizeCell = "C2";
+            viewModel.SampleSizeCell = "D2";
+            viewModel.Process();
+            var report = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView");
+            Assert.Equal(new[] { 200.0, 200.0 }, report.MyPrimaryUnits.Select(u => u.ExaminedGroup.Group_PointEstimate));
+        }
+
+        [Fact]
         public void TwoStageUnrestrictedRejectsASampleLargerThanItsUnitOrData()
         {
             var larger = TwoStage(new RecordingRegionManager(), DataFileFormatType.ExaminedAmt, new[] { "1", "2", "3" }, "1,2,3", "2,2,1");

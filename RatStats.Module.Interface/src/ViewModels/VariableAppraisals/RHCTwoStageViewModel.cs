@@ -1592,7 +1592,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             Range rngPUSizeCell = wkSheet.Range[PrimaryUnitSizeCell, System.Type.Missing];
             Range rngGSizeCell = wkSheet.Range[GroupSizeCell, System.Type.Missing];
             Range rngUIGroupCell = wkSheet.Range[UnitsInGroupCell, System.Type.Missing];
-            Range usedRange = wkSheet.UsedRange;
+            Range usedRange = wkSheet.Range["A1", wkSheet.UsedRange.Cells[wkSheet.UsedRange.Rows.Count, wkSheet.UsedRange.Columns.Count]];
 
             object[,] data = usedRange.Value;
 

@@ -1269,7 +1269,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             try
             {
                 // Reading starts at the row of the chosen first cell and runs to the used range's
-                // row count. The column is taken from the chosen cell as well.
+                // row count. Rows and columns are counted from the used range's first cell.
                 for (int MyRow = MyDataRange1.Row - MyUsedRows.Row + 1; MyRow <= MyUsedRows.Rows.Count; MyRow++)
                 {
                     var MyNewItem = new SampleDataRow();
@@ -1278,13 +1278,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                         case DataFileFormatType.ExaminedAmt:
                             // The first empty cell in a needed column ends the data. Rows after it
                             // are ignored, even if they hold values.
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1294,13 +1294,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.AuditedAmt:
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1310,13 +1310,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.DifferenceAmt:
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1328,13 +1328,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                         case DataFileFormatType.ExaminedDifference:
                             // In two-column formats, an empty cell in either column ends reading
                             // for that row and for every row after it.
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null || MyDataArray[MyRow, MyDataRange2.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1342,7 +1342,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.ExaminedGroup.Group_Quad += Math.Pow(MyNewItem.ExaminedValue, 4);
                                 if (MyNewItem.ExaminedValue != 0) { MyRetVal.ExaminedGroup.Group_NonZero++; }
 
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1360,13 +1360,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.ExaminedAudited:
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null || MyDataArray[MyRow, MyDataRange2.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1374,7 +1374,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.ExaminedGroup.Group_Quad += Math.Pow(MyNewItem.ExaminedValue, 4);
                                 if (MyNewItem.ExaminedValue != 0) { MyRetVal.ExaminedGroup.Group_NonZero++; }
 
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1392,13 +1392,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.AuditedDifference:
-                            if (MyDataArray[MyRow, MyDataRange1.Column] == null || MyDataArray[MyRow, MyDataRange2.Column] == null)
+                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1406,7 +1406,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.AuditedGroup.Group_Quad += Math.Pow(MyNewItem.AuditedValue, 4);
                                 if (MyNewItem.AuditedValue != 0) { MyRetVal.AuditedGroup.Group_NonZero++; }
 
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1493,13 +1493,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     var MyNewItem = new UniverseDataRow();
                     // An empty frame-size cell ends the frame list. An empty sample-size cell on a
                     // row that has a frame size ends up in the catch below.
-                    if (MyDataArray[MyRow, MyUniverseSizeRange.Column] == null)
+                    if (MyDataArray[MyRow, MyUniverseSizeRange.Column - MyUsedRows.Column + 1] == null)
                         break;
 
                     // Frame and sample sizes are parsed as int. A decimal value fails with a
                     // FormatException.
-                    MyNewItem.UniverseSize = int.Parse(MyDataArray[MyRow, MyUniverseSizeRange.Column].ToString(), System.Globalization.NumberStyles.Any);
-                    MyNewItem.SampleSize = int.Parse(MyDataArray[MyRow, MySampleSizeRange.Column].ToString(), System.Globalization.NumberStyles.Any);
+                    MyNewItem.UniverseSize = int.Parse(MyDataArray[MyRow, MyUniverseSizeRange.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                    MyNewItem.SampleSize = int.Parse(MyDataArray[MyRow, MySampleSizeRange.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
 
                     UD.OverallUniverseSize += MyNewItem.UniverseSize;
                     UD.OverallSampleSize += MyNewItem.SampleSize;
