@@ -1263,13 +1263,16 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             // The used range is copied into a 1-based object array in one call, so cells are not
             // read one COM call at a time.
             object[,] MyDataArray = (object[,])MyUsedRows.Value[XlRangeValueDataType.xlRangeValueDefault];
+            // The chosen cells' columns, counted from the used range's first column.
+            int MyDataColumnIndex1 = MyDataRange1.Column - MyUsedRows.Column + 1;
+            int MyDataColumnIndex2 = SecondDataCellVisible ? MyDataRange2.Column - MyUsedRows.Column + 1 : 0;
 
             var MyCurrentRow = 0;
             bool NullData = false;
             try
             {
                 // Reading starts at the row of the chosen first cell and runs to the used range's
-                // row count. Rows and columns are counted from the used range's first cell.
+                // row count. Rows, like columns, are counted from the used range's first cell.
                 for (int MyRow = MyDataRange1.Row - MyUsedRows.Row + 1; MyRow <= MyUsedRows.Rows.Count; MyRow++)
                 {
                     var MyNewItem = new SampleDataRow();
@@ -1278,13 +1281,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                         case DataFileFormatType.ExaminedAmt:
                             // The first empty cell in a needed column ends the data. Rows after it
                             // are ignored, even if they hold values.
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1294,13 +1297,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.AuditedAmt:
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1310,13 +1313,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.DifferenceAmt:
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1328,13 +1331,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                         case DataFileFormatType.ExaminedDifference:
                             // In two-column formats, an empty cell in either column ends reading
                             // for that row and for every row after it.
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null || MyDataArray[MyRow, MyDataColumnIndex2] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1342,7 +1345,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.ExaminedGroup.Group_Quad += Math.Pow(MyNewItem.ExaminedValue, 4);
                                 if (MyNewItem.ExaminedValue != 0) { MyRetVal.ExaminedGroup.Group_NonZero++; }
 
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex2].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1360,13 +1363,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.ExaminedAudited:
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null || MyDataArray[MyRow, MyDataColumnIndex2] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.ExaminedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.ExaminedGroup.Group_Sum += MyNewItem.ExaminedValue;
                                 MyRetVal.ExaminedGroup.Group_Sqr += Math.Pow(MyNewItem.ExaminedValue, 2);
@@ -1374,7 +1377,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.ExaminedGroup.Group_Quad += Math.Pow(MyNewItem.ExaminedValue, 4);
                                 if (MyNewItem.ExaminedValue != 0) { MyRetVal.ExaminedGroup.Group_NonZero++; }
 
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex2].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1392,13 +1395,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             }
                             break;
                         case DataFileFormatType.AuditedDifference:
-                            if (MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1] == null || MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1] == null)
+                            if (MyDataArray[MyRow, MyDataColumnIndex1] == null || MyDataArray[MyRow, MyDataColumnIndex2] == null)
                             {
                                 NullData = true;
                             }
                             else
                             {
-                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataRange1.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.AuditedValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex1].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.AuditedGroup.Group_Sum += MyNewItem.AuditedValue;
                                 MyRetVal.AuditedGroup.Group_Sqr += Math.Pow(MyNewItem.AuditedValue, 2);
@@ -1406,7 +1409,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                                 MyRetVal.AuditedGroup.Group_Quad += Math.Pow(MyNewItem.AuditedValue, 4);
                                 if (MyNewItem.AuditedValue != 0) { MyRetVal.AuditedGroup.Group_NonZero++; }
 
-                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataRange2.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                                MyNewItem.DifferenceValue = double.Parse(MyDataArray[MyRow, MyDataColumnIndex2].ToString(), System.Globalization.NumberStyles.Any);
 
                                 MyRetVal.DifferenceGroup.Group_Sum += MyNewItem.DifferenceValue;
                                 MyRetVal.DifferenceGroup.Group_Sqr += Math.Pow(MyNewItem.DifferenceValue, 2);
@@ -1480,6 +1483,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
             Range MyUsedRows = ws.UsedRange;
             object[,] MyDataArray = (object[,])MyUsedRows.Value[XlRangeValueDataType.xlRangeValueDefault];
             var MyTotalRows = MyUsedRows.Rows.Count;
+            int MyUniverseSizeColumnIndex = MyUniverseSizeRange.Column - MyUsedRows.Column + 1;
+            int MySampleSizeColumnIndex = MySampleSizeRange.Column - MyUsedRows.Column + 1;
 
             // Process the data
             int MyCurrentRow = 0;
@@ -1493,13 +1498,13 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     var MyNewItem = new UniverseDataRow();
                     // An empty frame-size cell ends the frame list. An empty sample-size cell on a
                     // row that has a frame size ends up in the catch below.
-                    if (MyDataArray[MyRow, MyUniverseSizeRange.Column - MyUsedRows.Column + 1] == null)
+                    if (MyDataArray[MyRow, MyUniverseSizeColumnIndex] == null)
                         break;
 
                     // Frame and sample sizes are parsed as int. A decimal value fails with a
                     // FormatException.
-                    MyNewItem.UniverseSize = int.Parse(MyDataArray[MyRow, MyUniverseSizeRange.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
-                    MyNewItem.SampleSize = int.Parse(MyDataArray[MyRow, MySampleSizeRange.Column - MyUsedRows.Column + 1].ToString(), System.Globalization.NumberStyles.Any);
+                    MyNewItem.UniverseSize = int.Parse(MyDataArray[MyRow, MyUniverseSizeColumnIndex].ToString(), System.Globalization.NumberStyles.Any);
+                    MyNewItem.SampleSize = int.Parse(MyDataArray[MyRow, MySampleSizeColumnIndex].ToString(), System.Globalization.NumberStyles.Any);
 
                     UD.OverallUniverseSize += MyNewItem.UniverseSize;
                     UD.OverallSampleSize += MyNewItem.SampleSize;
