@@ -95,6 +95,20 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void TwoStageUnrestrictedReadsCsvColumnsPastAnEmptyCell()
+        {
+            // Column B is left empty in both files, so the values stand in the columns chosen.
+            var regions = new RecordingRegionManager();
+            var viewModel = TwoStage(regions, DataFileFormatType.ExaminedAmt, new[] { "a,,10,1", "b,,20,1", "c,,5,1", "d,,15,1" }, "1,,10,2", "2,,20,2");
+            viewModel.DataFirstColumn = 3;
+            viewModel.UniverseSizeColumn = 3;
+            viewModel.SampleSizeColumn = 4;
+            viewModel.Process();
+            var report = Report<TwoStageUnrestricted>(regions, "VariableAppraisals.TwoStageUnrestrictedReportView");
+            Assert.Equal(new[] { 150.0, 200.0 }, report.MyPrimaryUnits.Select(u => u.ExaminedGroup.Group_PointEstimate));
+        }
+
+        [Fact]
         public void TwoStageUnrestrictedReadsExcelSheetsWhoseColumnAIsEmpty()
         {
             // Both sheets leave column A empty and have a heading in row 1: data IDs in B and
@@ -191,6 +205,22 @@ namespace RatStats.Tests
         }
 
         [Fact]
+        public void RhcTwoStageReadsACsvColumnPastAnEmptyCell()
+        {
+            // The units above, their values in column C of a CSV whose column B is empty.
+            var regions = new RecordingRegionManager();
+            new RHCTwoStageViewModel(regions)
+            {
+                DataFileInputPath = TempFile(".csv", "v,,5,9", "w,,7,9", "x,,1,9", "y,,2,9", "z,,3,9"), DataFileSelectedFileType = SupportedFileType.CSV,
+                SelectedDataFileFormatType = DataFileFormatType.EXAMINED_ONLY, DataFirstColumn = 3,
+                PrimaryUnitFileInputPath = TempFile(".txt", "A 10 2 4 10 3", "B 20 3 5 10 2"), PrimaryUnitFileSelectedFileType = SupportedFileType.TXT,
+                NumberOfPrimaryUnitsInSample = 2,
+            }.Process();
+            var report = Report<RHCTwoStage>(regions, "VariableAppraisals.RHCTwoStageReportView");
+            Assert.Equal(new[] { 150m, 80m }, report.MyPrimaryUnits.Select(u => decimal.Round(u.ExaminedGroup.Group_PointEstimate, 6)));
+        }
+
+        [Fact]
         public void StratifiedClusterEstimatesStrataWritesExcelAndShowsAStratum()
         {
             // S1: 100 clusters, 2 sampled (50, 70): 100/2·120 = 6,000, variance 100²·98/200·200.
@@ -224,6 +254,21 @@ namespace RatStats.Tests
             Assert.Equal("S2", reportViewModel.SelectedStratum.Identification);
             reportViewModel.UserStratumSelectionType = StratumSelectionType.OverallCalc;
             Assert.Null(reportViewModel.SelectedStratum);
+        }
+
+        [Fact]
+        public void StratifiedClusterGivesAStratumOfOneClusterNoVariance()
+        {
+            // S2 has one sampled cluster, so only S1's variance 100²·98/200·200 is left.
+            var regions = new RecordingRegionManager();
+            new StratifiedClusterViewModel(regions)
+            {
+                NumberOfStrata = 2, DataFileSelectedFileType = SupportedFileType.Text,
+                DataFileInputPath = TempFile(".txt", "S1 100 2", "C1 10 50", "C2 12 70", "S2 50 1", "C3 5 20"),
+            }.Process();
+            var report = Report<StratifiedCluster>(regions, "VariableAppraisals.StratifiedClusterReportView");
+            Assert.Equal(7000, report.OverallPointEstimate, 9);
+            Assert.Equal(Math.Sqrt(980000), report.OverallStandardError, 6);
         }
 
         [Fact]

@@ -1144,9 +1144,8 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     parser.TrimWhiteSpace = true;
                     fields = parser.ReadFields();
                     // Empty fields are dropped after trimming, so a run of spaces or tabs acts as
-                    // one delimiter. The catch is that the field positions shift: in a CSV, an
-                    // empty cell moves every later value one column to the left.
-                    fields = fields.Where(a => a != "").ToArray();
+                    // one delimiter. A CSV keeps its empty cells, so its columns stay in place.
+                    fields = DataFileSelectedFileType == SupportedFileType.CSV ? fields : fields.Where(a => a != "").ToArray();
                     // Only the first physical row is treated as the header, and only when
                     // DataFileHasHeaders is set. The row counter still counts the header, so error
                     // messages give file row numbers.

@@ -620,12 +620,12 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                             // variance with n - 1 in the denominator. Using the example above, the
                             // mean is 3, the squared deviations sum to 14 and s² = 14 / 3 ≈ 4.667.
                             // The factor is 10000 * 96 / 400 = 2400, so the variance ≈ 11200 and
-                            // the standard error ≈ 105.8. A sample size of 1 divides by zero, and
-                            // a sample size equal to the universe gives zero variance.
+                            // the standard error ≈ 105.8. A sample size of 1 has no spread to
+                            // measure, and a sample size equal to the universe gives zero variance.
                             MyStrata.Variance = MyStrata.SampleUniverse * MyStrata.SampleUniverse *
                                                 ((MyStrata.SampleUniverse - MyStrata.SampleSize) /
                                                  (MyStrata.SampleUniverse * MyStrata.SampleSize)) *
-                                                (Variance_Part2 / (MyStrata.SampleSize - 1));
+                                                (MyStrata.SampleSize > 1 ? Variance_Part2 / (MyStrata.SampleSize - 1) : 0);
                             MyStrata.StandardError = Math.Sqrt(MyStrata.Variance);
 
                             DS.MyStrata.Add(MyStrata);

@@ -1023,10 +1023,10 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     // Processing row
                     MyDataParser.TrimWhiteSpace = true;
                     MyDataRow = MyDataParser.ReadFields();
-                    // Empty fields are dropped, so column numbers count only non-empty values.
-                    // With space or tab delimiters, runs of spaces would otherwise create empty
-                    // fields and shift the column positions.
-                    MyDataRow = MyDataRow.Where(a => a != "").ToArray();
+                    // With space or tab delimiters, empty fields are dropped, as runs of spaces would
+                    // otherwise create empty fields and shift the column positions. A CSV keeps
+                    // its empty cells, so its column numbers count every cell.
+                    MyDataRow = DataFileSelectedFileType == SupportedFileType.Csv ? MyDataRow : MyDataRow.Where(a => a != "").ToArray();
 
                     if (LineNumber > 1 || !_DataFileHasHeaders)
                     {
@@ -1580,7 +1580,7 @@ namespace RatStats.Module.Interface.ViewModels.VariableAppraisals
                     // Processing row
                     MyUniverseParser.TrimWhiteSpace = true;
                     MyUniverseRow = MyUniverseParser.ReadFields();
-                    MyUniverseRow = MyUniverseRow.Where(a => a != "").ToArray();
+                    MyUniverseRow = UniverseFileSelectedFileType == SupportedFileType.Csv ? MyUniverseRow : MyUniverseRow.Where(a => a != "").ToArray();
 
                     try
                     {
